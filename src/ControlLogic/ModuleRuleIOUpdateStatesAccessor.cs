@@ -221,7 +221,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     using (var sqlCommand = new SQLiteCommand(this.GetCreateTableCommandText(tableName), connection))
                     {
                         sqlCommand.ExecuteNonQuery();
-                        LoggingManager.Instance.LogMessage("Adding ModuleRuleIOUpdateStates table.", MessageLevel.Warn);
+                        LoggingManager.Instance.LogMessage("Adding ModuleRuleIOUpdateStates table.", MessageLevel.Warning);
                     }
                 }
             }

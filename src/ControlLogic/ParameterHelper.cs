@@ -48,7 +48,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 {
                     command.ExecuteNonQuery();
                     LoggingManager.Instance.LogMessage(
-                        "Adding ReferenceParameter table.", MessageLevel.Info);
+                        "Adding ReferenceParameter table.", MessageLevel.Information);
                 }
             }
         }
