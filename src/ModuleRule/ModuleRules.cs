@@ -25,9 +25,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ModuleRule
         {
             if (string.IsNullOrEmpty(moduleID))
             {
-                // The arguments are in the wrong roles, so the text is used as the parameter name
-                // and "moduleID" as the message.
-                throw new ArgumentException("moduleID", "The argument is either null or empty in ModuleRules class constructor.");
+                throw new ArgumentException("The argument is either null or empty in ModuleRules class constructor.", "moduleID");
             }
 
             this.moduleID = moduleID;
