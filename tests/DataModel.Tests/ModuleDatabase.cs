@@ -60,6 +60,19 @@ namespace DataModel.Tests
             this.Parameters = new ParameterAccessor(this.IdGenerator, this.Connections);
         }
 
+        /// <summary>
+        /// Opens the working copy and saves a new plain tag and a new reference tag.
+        /// </summary>
+        public (Tag Plain, Tag Reference) OpenWithSavedTags()
+        {
+            this.Tags.Initialize(ModuleId, this.ModulePath);
+            Tag plain = this.Tags.Create(ModuleId);
+            Tag reference = this.Tags.CreateReferenceTag(ModuleId);
+            this.Tags.Save(ModuleId, plain);
+            this.Tags.Save(ModuleId, reference);
+            return (plain, reference);
+        }
+
         public void Dispose()
         {
             this.Connections.ClearDBConnection(ModuleId);

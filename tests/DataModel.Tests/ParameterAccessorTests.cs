@@ -26,11 +26,7 @@ namespace DataModel.Tests
         {
             using (var db = new ModuleDatabase())
             {
-                db.Tags.Initialize(Module, db.ModulePath);
-                Tag plain = db.Tags.Create(Module);
-                Tag reference = db.Tags.CreateReferenceTag(Module);
-                db.Tags.Save(Module, plain);
-                db.Tags.Save(Module, reference);
+                (Tag plain, Tag reference) = db.OpenWithSavedTags();
 
                 Parameter first = db.Parameters.Create(Module, plain.Id, "SV", 4, string.Empty, (ParameterType)2, "0", plain);
                 Assert.Equal(DataState.Added, first.State);
@@ -70,11 +66,7 @@ namespace DataModel.Tests
         {
             using (var db = new ModuleDatabase())
             {
-                db.Tags.Initialize(Module, db.ModulePath);
-                Tag plain = db.Tags.Create(Module);
-                Tag reference = db.Tags.CreateReferenceTag(Module);
-                db.Tags.Save(Module, plain);
-                db.Tags.Save(Module, reference);
+                (Tag plain, Tag reference) = db.OpenWithSavedTags();
                 Parameter connector = db.Parameters.Create(Module, plain.Id, "CNCT", 1, "IN", (ParameterType)3, string.Empty, plain);
                 connector.ConnectedTagId = reference.Id;
                 connector.IsEditable = false;

@@ -98,11 +98,7 @@ namespace DataModel.Tests
         {
             using (var db = new ModuleDatabase())
             {
-                db.Tags.Initialize(Module, db.ModulePath);
-                Tag plain = db.Tags.Create(Module);
-                Tag reference = db.Tags.CreateReferenceTag(Module);
-                db.Tags.Save(Module, plain);
-                db.Tags.Save(Module, reference);
+                (Tag plain, Tag reference) = db.OpenWithSavedTags();
                 db.Parameters.Save(Module, db.Parameters.Create(Module, plain.Id, "SV", 4, string.Empty, (ParameterType)1, "0", plain));
                 db.Parameters.Save(Module, db.Parameters.Create(Module, reference.Id, "PV", 4, string.Empty, (ParameterType)1, "0", reference));
                 db.Parameters.Save(Module, db.Parameters.Create(Module, reference.Id, "MV", 4, string.Empty, (ParameterType)1, "0", reference));
