@@ -205,9 +205,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmAttribute
                     return false;
                 }
 
-                // Throws NullReferenceException if this alarm's attribute value is null; values
-                // are compared with object.Equals, so a string "5" and an int 5 differ.
-                if (!attribute1.Value.Equals(attribute2.Value))
+                // Values are compared with object.Equals, so two null values are equal and a
+                // string "5" and an int 5 differ.
+                if (!object.Equals(attribute1.Value, attribute2.Value))
                 {
                     return false;
                 }

@@ -134,12 +134,11 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmAttribute
             Dictionary<string, ulong> alarmProfileIds = new Dictionary<string, ulong>();
             foreach (Alarm alarm in alarms)
             {
-                // Find returns null when an alarm has no such attribute, and reading .Value then
-                // throws NullReferenceException, so every alarm must carry both attributes.
-                Object alarmProfileIdValue = alarm.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileID)).Value;
-                Object alarmProfileRevisionValue = alarm.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileRevision)).Value;
-                // Alarms with an empty profile ID or a revision that does not parse as ulong are
-                // skipped.
+                // Find returns null when an alarm has no such attribute, and ?. then gives null.
+                Object alarmProfileIdValue = alarm.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileID))?.Value;
+                Object alarmProfileRevisionValue = alarm.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileRevision))?.Value;
+                // Alarms without a profile ID or revision, with an empty profile ID or with a
+                // revision that does not parse as ulong are skipped.
                 if (alarmProfileIdValue != null && !alarmProfileIdValue.ToString().Equals(string.Empty)
                     && alarmProfileRevisionValue != null)
                 {

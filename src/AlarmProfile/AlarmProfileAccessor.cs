@@ -53,8 +53,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmProfile
                         writer.WriteStartElement(AlarmProfileReader.AlarmAttribute);
                         writer.WriteAttributeString(AlarmProfileReader.AlarmAttributeName, attribute.Name);
                         writer.WriteStartElement(AlarmProfileReader.AlarmAttributeValue);
-                        // Throws NullReferenceException if any attribute value is null.
-                        writer.WriteString(attribute.Value.ToString());
+                        // A null attribute value is written as an empty Value element.
+                        writer.WriteString(attribute.Value?.ToString());
                         writer.WriteEndElement();
 
                         writer.WriteEndElement();

@@ -110,8 +110,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmProfile
                                             if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name.Equals(AlarmAttributeValue))
                                             {
                                                 // ReadElementContentAsString moves past the Value
-                                                // end element, so the enclosing loop's next Read
-                                                // continues from there.
+                                                // end element, onto the AlarmAttribute end element
+                                                // when nothing stands between them; the break
+                                                // below keeps the loop's next Read from skipping it.
                                                 string attributeValue = xmlReader.ReadElementContentAsString();
                                                 // A Name attribute that is missing or empty makes
                                                 // the AlarmAttribute constructor throw
@@ -121,6 +122,10 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmProfile
                                                 // Dictionary.Add throws if the same attribute name
                                                 // appears twice in one profile.
                                                 alarmProfile.Attributes.Add(attributeName, attribute);
+                                                if (xmlReader.NodeType == XmlNodeType.EndElement && xmlReader.Name.Equals(AlarmAttribute))
+                                                {
+                                                    break;
+                                                }
                                             }
                                         }
                                     }

@@ -146,9 +146,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
         [Obsolete("Please don't use this function coz this will be deleted soon.")]
         public static string ReplaceTagNameInConnectorValue(string rawConnectorValue, string newTagName)
         {
-            int count = newTagName.Length;
-            // The old tag name is assumed to have the same length as newTagName; this is only
-            // correct when the two names are equally long.
+            // The old tag name ends at the first separator, whatever its length.
+            int count = rawConnectorValue.IndexOf(DataManipulationConstants.ConnectorTagNameSeparator);
             string str1 = rawConnectorValue.Substring(count);
             return (newTagName + str1);
         }

@@ -277,6 +277,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
                         {
                             removeConnection = true;
                             this.moduleDbConnection.Remove(moduleId);
+                            this.moduleDbTransaction.Remove(moduleId);
                         }
                         else
                         {
@@ -301,14 +302,15 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
         public void ClearDBConnection(string moduleId)
         {
             // Drops the working-copy connection whatever its count, so other holders of the same
-            // connection are left with a disposed object. Neither its open transaction entry nor
-            // the id generator state is touched here.
+            // connection are left with a disposed object. Its open transaction entry goes with it;
+            // the id generator state is not touched here.
             Tuple<SQLiteConnection, int> requestedConnection = null;
             lock (this.currentSyncObject)
             {
                 if (this.moduleDbConnection.TryGetValue(moduleId, out requestedConnection) && requestedConnection.Item1 != null)
                 {
                     this.moduleDbConnection.Remove(moduleId);
+                    this.moduleDbTransaction.Remove(moduleId);
 
                     requestedConnection.Item1.Close();
                     requestedConnection.Item1.Dispose();
@@ -335,9 +337,13 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
             // per module is tracked at a time.
             if (this.moduleDbConnection.TryGetValue(moduleId, out connection))
             {                
-                transaction = connection.Item1.BeginTransaction();
-                // If the add fails, the transaction begun just above is not disposed or rolled
-                // back here.
+                // None is begun while one is tracked: a second begin would nest in the first and
+                // leave its commit committing nothing. The tracked one then fails the add.
+                if (!this.moduleDbTransaction.TryGetValue(moduleId, out transaction))
+                {
+                    transaction = connection.Item1.BeginTransaction();
+                }
+
                 if (this.moduleDbTransaction.TryAdd(moduleId, transaction))
                 {
                     return true;
@@ -525,10 +531,18 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
                     else
                     {
                         // The generator is initialized before the entry is stored. If reading the
-                        // sequence table throws, the connection that was just opened is never
-                        // stored or closed.
+                        // sequence table throws, the connection that was just opened is closed.
                         var connection = new Tuple<SQLiteConnection, int>(this.OpenDBConnection(connectionString), 1);
-                        this.idGenerator.Initialize(moduleId, connection.Item1);
+                        try
+                        {
+                            this.idGenerator.Initialize(moduleId, connection.Item1);
+                        }
+                        catch
+                        {
+                            connection.Item1.Dispose();
+                            throw;
+                        }
+
                         this.moduleDbConnection.Add(moduleId, connection);
                     }
                 }

@@ -71,6 +71,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
                 }
                 catch (SQLiteException exception)
                 {
+                    // The source is dropped again, so that the next connect reads the sequences.
+                    this.currentIDValues.Remove(source);
+
                     // Rethrowing the caught variable this way resets the stack trace.
                     throw exception;
                 }

@@ -17,9 +17,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
             }
 
             int paramCnt;
-            // Without a Parameter sequence no combined entry is added. If ReferenceParameter alone
-            // exists, it is ignored.
-            if (ids.TryGetValue("Parameter", out paramCnt))
+            // Without a Parameter or a ReferenceParameter sequence no combined entry is added; a
+            // missing Parameter sequence counts as 0.
+            if (ids.TryGetValue("Parameter", out paramCnt) || ids.ContainsKey("ReferenceParameter"))
             {
                 int refParamCnt;
                 var max = paramCnt;

@@ -72,7 +72,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             }
 
             SQLiteConnection sqliteConnection;
-            SQLiteCommand sqliteCommand;
+            SQLiteCommand sqliteCommand = null;
             int moduleTypeId;
             // Built up front from the timestamp alone: zero selects the query that stamps the
             // database's current time, any other value selects the query bound to @LastSaved.
@@ -102,10 +102,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                         // Cache miss: reload every History row of this module's database to learn
                         // which module types already have a row.
                         storedModuleTypes = this.GetStoredModuleTypes(sqliteConnection);
-                        // A row is inserted only when the History table is completely empty. When
-                        // other module types are stored but this one is not, the else branch runs
-                        // instead.
-                        if (storedModuleTypes.Count() == 0)
+                        // A row is inserted when this module type has none yet, whether or not
+                        // other module types are stored.
+                        if (!storedModuleTypes.ContainsKey(moduleType))
                         {
                             // The id comes from the shared generator under the "History" category
                             // rather than from SQLite, so rows are written with an explicit id.
@@ -128,16 +127,14 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                                 this.AddHistory(moduleType, moduleTypeId, timeStamp, sqliteCommand);
                             }
 
-                            // The freshly read dictionary is empty here, so after this add the
-                            // cache holds only the newly inserted row for the module.
+                            // After this add the cache holds the rows read above and the newly
+                            // inserted one.
                             storedModuleTypes.Add(moduleType, moduleTypeId);
                             this.modulesTypesStoredPerModule[moduleId] = storedModuleTypes;
                         }
                         else
                         {
-                            // When moduleType has no row, TryGetValue leaves moduleTypeId at 0 and
-                            // the UPDATE targets Id 0. The rows found by the SELECT are not cached
-                            // on this path.
+                            // The rows found by the SELECT are not cached on this path.
                             storedModuleTypes.TryGetValue(moduleType, out moduleTypeId);
                             sqliteCommand = new SQLiteCommand(updateQuery, sqliteConnection);
                             this.UpdateTimeStamp(moduleTypeId, sqliteCommand, timeStamp);
@@ -151,6 +148,14 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     var message = string.Format(CultureInfo.InvariantCulture, "An error has occurred in saving the timestamp to History Table. ModuleId: [{0}], Message: [{1}], StackTrace: [{2}]", moduleId, err.Message, err.StackTrace);
                     LoggingManager.Instance.LogMessage(message, MessageLevel.Error);
                     throw new InvalidOperationException(message, err);
+                }
+                finally
+                {
+                    if (sqliteCommand != null)
+                    {
+                        sqliteCommand.Dispose();
+                        sqliteCommand = null;
+                    }
                 }
             }
             else

@@ -72,9 +72,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     out sqliteConnection,
                     default(Guid)))
             {
+                SQLiteCommand sqliteCommand = null;
                 try
                 {
-                    SQLiteCommand sqliteCommand;
                     int id;
 
                     Dictionary<IdSequenceCategory, int> sequenceCategoryRecord = new Dictionary<IdSequenceCategory, int>();
@@ -99,10 +99,10 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                         sequenceCategoryRecord = GetStoredModuleTypes(
                                 sqliteConnection);
 
-                        // An empty table means this module has no IdSequence rows yet, so a row is
-                        // inserted with a freshly generated Id. The in-memory record is only
-                        // created here or by GetSequenceCategoryId.
-                        if (sequenceCategoryRecord.Count() == 0)
+                        // A category with no IdSequence row yet gets a row inserted with a freshly
+                        // generated Id. The in-memory record is only created here or by
+                        // GetSequenceCategoryId.
+                        if (!sequenceCategoryRecord.ContainsKey(idSequenceCategory))
                         {
                             id = idGenerator.GetNextID(moduleId, "History");
 
@@ -118,9 +118,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                         }
                         else
                         {
-                            // When the table has rows but none for this category, id stays 0 and
-                            // the UPDATE targets Id 0. The record read here is also not stored
-                            // back into SequenceCategoryStoredPerModule.
+                            // The record read here is not stored back into
+                            // SequenceCategoryStoredPerModule.
                             sequenceCategoryRecord.TryGetValue(idSequenceCategory, out id);
 
                             sqliteCommand = new SQLiteCommand(
@@ -145,6 +144,14 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     // The failure is logged as critical and rethrown wrapped, so callers only see
                     // InvalidOperationException with the SQLite error inside.
                     throw new InvalidOperationException(logMessage, exception);
+                }
+                finally
+                {
+                    if (sqliteCommand != null)
+                    {
+                        sqliteCommand.Dispose();
+                        sqliteCommand = null;
+                    }
                 }
             }
             else
@@ -481,7 +488,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         }
 
         /// <summary>
-        /// The command is executed but not disposed by this method or by SaveLastSequenceId.
+        /// The command is executed here and disposed by SaveLastSequenceId.
         /// </summary>
         private void UpdateTimeStamp(int id, SQLiteCommand command, string lastSequenceId)
         {

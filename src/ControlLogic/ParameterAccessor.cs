@@ -189,6 +189,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
                             // The column add and the copy run in one command; if the copy fails
                             // after the add, the column stays and the next call skips this table.
+                            // The command made for an earlier table is disposed first.
+                            updateCommand?.Dispose();
                             updateCommand = new SQLiteCommand(string.Format(@"alter table {0} ADD COLUMN IsEditableEnabled BOOLEAN DEFAULT 1; 
                                                           UPDATE {1} set IsEditableEnabled = IsEditable", tableName, tableName), connection);
                             updateCommand.ExecuteNonQuery();

@@ -243,13 +243,12 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Message
 
             foreach (AnnunciatorElement element in annData.Elements)
             {
-                // Alarm is used without a null check, so an element without an Alarm throws here.
                 DataModel.AlarmAttribute.Alarm alarm = element.Alarm;
 
-                // Name matching is ordinal and case-sensitive; a missing attribute gives null
-                // through the ?. operator.
-                var profileId = alarm.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileID))?.Value;
-                var profileRevision = alarm.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileRevision))?.Value;
+                // Name matching is ordinal and case-sensitive; a missing Alarm or attribute gives
+                // null through the ?. operator, and the element is skipped.
+                var profileId = alarm?.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileID))?.Value;
+                var profileRevision = alarm?.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileRevision))?.Value;
                 ulong revision;
 
 

@@ -250,17 +250,16 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Message
     {
       var alarmProfiles = new Dictionary<string, ulong>();
 
-      // Every element must have a non-null Alarm, and both attributes must be present in its list,
-      // or Find returns null and reading .Value throws.
+      // An element without an Alarm, or an alarm without either attribute, gives null through ?.
       foreach (var element in ogData.Elements)
       {
         var alarm = element.Alarm;
-        var idAttr = alarm.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileID)).Value;
-        var revAttr = alarm.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileRevision)).Value;
+        var idAttr = alarm?.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileID))?.Value;
+        var revAttr = alarm?.AlarmAttributes.Find(x => x.Name.Equals(attributeAlarmProfileRevision))?.Value;
 
         ulong ulongRev;
-        // Elements with an empty ID or a revision that is not an unsigned integer are skipped
-        // silently.
+        // Elements without an ID or revision, with an empty ID or with a revision that is not an
+        // unsigned integer are skipped silently.
         if (idAttr != null && !idAttr.ToString().Equals(string.Empty) && revAttr != null && ulong.TryParse(revAttr.ToString(), out ulongRev))
         {
           // When several elements use the same profile ID, the last one read wins, e.g. ("P1", 3)

@@ -183,14 +183,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
 
             // XOR combining ignores order, so lists that differ only in order share a hash. That
             // is allowed, since equal objects still hash the same.
+            // ValueType is left out, as in Equals, so equal objects hash the same.
             hash ^= this.refObjectType.GetHashCode();
-            // ValueType is mixed into the hash but not into Equals, so two equal objects with
-            // different ValueType can hash differently. Keep this in mind before using these as
-            // dictionary keys.
-            if (this.valueType != null)
-            {
-                hash ^= this.valueType.GetHashCode();
-            }
 
             if (this.refObjectParameters == null)
             {

@@ -58,10 +58,25 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
                 throw new ArgumentNullException("info");
             }
 
-            // The key must match whatever writes the data into SerializationInfo. The list holds
-            // ValidationEventArgs, which need to be serializable themselves for the round trip to
-            // work.
+            // The key must match the one GetObjectData writes. The list holds ValidationEventArgs,
+            // which need to be serializable themselves for the round trip to work.
             this.args = (List<ValidationEventArgs>)info.GetValue("__RuleDeserializationException_args__", typeof(List<ValidationEventArgs>));
+        }
+
+        /// <summary>
+        /// Writes the ValidationEventArgs under the key the serialization constructor reads.
+        /// </summary>
+        /// <param name="info">The serialized object data.</param>
+        /// <param name="context">The source or destination of the data.</param>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            if (info == null)
+            {
+                throw new ArgumentNullException("info");
+            }
+
+            info.AddValue("__RuleDeserializationException_args__", this.args, typeof(List<ValidationEventArgs>));
+            base.GetObjectData(info, context);
         }
 
         /// <summary>

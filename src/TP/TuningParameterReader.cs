@@ -60,16 +60,24 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.TP
                 throw new ArgumentException(string.Format(CultureInfo.CurrentCulture, Resources.CannotNullOrEmpty, "functionBlockModel"));
             }
 
-            // The cache is assigned before it is filled, so if the standard file fails to load,
-            // later calls find a partly filled cache and do not retry.
+            // The cache is assigned before it is filled; if loading fails, it is dropped again so
+            // that the next call retries.
             if (tuningParameterSettings == null)
             {
                 tuningParameterSettings = new Dictionary<string, IList<TuningParameterSetting>>();
                 IXmlSerializer<List<TuningParameterSetting>> xmlSerializer = new XmlSerializer<List<TuningParameterSetting>>();
-                // The standard settings load first, so a user-defined entry never replaces a
-                // standard entry with the same model and data item.
-                this.ReadStandardTuningParameterSettings(xmlSerializer);
-                this.ReadUserDefinedTuningParameterSettings(xmlSerializer);
+                try
+                {
+                    // The standard settings load first, so a user-defined entry never replaces a
+                    // standard entry with the same model and data item.
+                    this.ReadStandardTuningParameterSettings(xmlSerializer);
+                    this.ReadUserDefinedTuningParameterSettings(xmlSerializer);
+                }
+                catch
+                {
+                    tuningParameterSettings = null;
+                    throw;
+                }
             }
 
             IList<TuningParameterSetting> settings;

@@ -50,6 +50,10 @@ namespace DataModel.Tests
                 }
 
                 Assert.Equal(new Dictionary<string, ulong> { { "P1", 3 }, { "P2", 7 } }, accessor.ReadUsedAlarmProfiles(path));
+                accessor.SaveAlarmAttributes(folder.File("bare.xml"), new List<Alarm> { new Alarm(3, "TAG3", "PID", "HI"), MakeAlarm(4, "P4", "1") });
+                Assert.Equal(new Dictionary<string, ulong> { { "P4", 1 } }, accessor.ReadUsedAlarmProfiles(folder.File("bare.xml")));
+                Assert.True(MakeAlarm(5, "P5", null).IsAlarmAttributesEqual(MakeAlarm(5, "P5", null)));
+                Assert.False(MakeAlarm(5, "P5", null).IsAlarmAttributesEqual(MakeAlarm(5, "P5", "1")));
                 AlarmSetpointInfo setpoint = accessor.GetAlarmSetpointInfo("PID", "HI");
                 Assert.Equal("PH", setpoint.DataItem);
                 Assert.Equal(4, setpoint.DataSize);
@@ -82,6 +86,13 @@ namespace DataModel.Tests
                 Assert.Equal("Pump", read[0].AlarmProfileName);
                 Assert.Equal("high\nlow", read[0]["PRIORITY"]);
                 Assert.Empty(read[1].Attributes);
+                read[0].AlarmProfileName = null;
+                accessor.SaveAlarmProfiles(read, folder.File("profiles.xml"));
+                Assert.Equal(string.Empty, accessor.GetAlarmProfiles(folder.File("profiles.xml"))[0].AlarmProfileName);
+
+                File.WriteAllText(folder.File("compact.xml"), "<AlarmProfiles><AlarmProfile ID=\"P3\" Revision=\"1\"><AlarmAttribute Name=\"A\"><Value>1</Value></AlarmAttribute><AlarmAttribute Name=\"B\"><Value>2</Value></AlarmAttribute></AlarmProfile></AlarmProfiles>");
+                AlarmProfile compact = Assert.Single(accessor.GetAlarmProfiles(folder.File("compact.xml")));
+                Assert.Equal(new object[] { "1", "2" }, new[] { compact["A"], compact["B"] });
 
                 File.WriteAllText(folder.File("other.xml"), "<Alarms />");
                 Assert.Throws<FileFormatException>(() => accessor.GetAlarmProfiles(folder.File("other.xml")));
@@ -105,6 +116,7 @@ namespace DataModel.Tests
             Directory.CreateDirectory(userFolder);
             try
             {
+                Assert.Throws<FileNotFoundException>(() => new TuningParameterReader().GetTuningParameterSettings("PID"));
                 File.WriteAllText(standard, "<ArrayOfTuningParameterSetting><TuningParameterSetting Model=\"PID\" DataItem=\"P\" Type=\"Standard\" /><TuningParameterSetting Model=\"PID\" DataItem=\"I\" Type=\"Standard\" /><TuningParameterSetting Model=\"PVI\" DataItem=\"SH\" Type=\"Detail\" /></ArrayOfTuningParameterSetting>");
                 File.WriteAllText(Path.Combine(userFolder, "a.xml"), "<ArrayOfTuningParameterSetting><TuningParameterSetting Model=\"PID\" DataItem=\"P\" Type=\"Detail\" /><TuningParameterSetting Model=\"PID\" DataItem=\"D\" Type=\"Detail\" /><TuningParameterSetting Model=\"USER\" DataItem=\"X\" Type=\"Detail\" /></ArrayOfTuningParameterSetting>");
                 File.WriteAllText(Path.Combine(userFolder, "b.xml"), "not xml");

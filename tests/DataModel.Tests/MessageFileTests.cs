@@ -33,6 +33,7 @@ namespace DataModel.Tests
                 var data = new AnnunciatorData(200) { StationName = "FCS0101" };
                 data.Elements.Add(MakeAnnunciator("1", "P1", "3"));
                 data.Elements.Add(MakeAnnunciator("2", "P2", "x"));
+                data.Elements.Add(new AnnunciatorElement("3") { TagName = "AN3", Alarm = null });
                 var accessor = new AnnunciatorDataAccessor();
                 accessor.Save(data, folder.File("an.gz"));
 
@@ -43,7 +44,7 @@ namespace DataModel.Tests
                     {
                         Assert.Equal(200u, read.MaximumElementNumber);
                         Assert.Equal("FCS0101", read.StationName);
-                        Assert.Equal(new[] { "AN1", "AN2" }, read.Elements.Select(e => e.TagName));
+                        Assert.Equal(new[] { "AN1", "AN2", "AN3" }, read.Elements.Select(e => e.TagName));
                         Assert.True(read.Elements[0].IsAnnunciatorDataEqual(data.Elements[0]));
                         Assert.Equal("3", read.Elements[0]["ALARM_PROFILE_REVISION"]);
                     }
@@ -63,6 +64,7 @@ namespace DataModel.Tests
                 var data = new OperatorGuideData(100) { StationName = "FCS0102" };
                 data.Elements.Add(MakeGuide("1", "P1", "5"));
                 data.Elements.Add(MakeGuide("2", string.Empty, "0"));
+                data.Elements.Add(new OperatorGuideElement("3") { RelatedWindowName = "W3", Alarm = null });
                 var accessor = new OperatorGuideDataAccessor();
                 accessor.Save(data, folder.File("og.gz"));
 
@@ -73,7 +75,7 @@ namespace DataModel.Tests
                     {
                         Assert.Equal(100u, read.MaximumElementNumber);
                         Assert.Equal("FCS0102", read.StationName);
-                        Assert.Equal(new[] { "W1", "W2" }, read.Elements.Select(e => e.RelatedWindowName));
+                        Assert.Equal(new[] { "W1", "W2", "W3" }, read.Elements.Select(e => e.RelatedWindowName));
                         Assert.True(read.Elements[1].IsOGDataEqual(data.Elements[1]));
                     }
                 }

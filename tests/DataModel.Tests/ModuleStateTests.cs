@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using Welbetor.IA.daltaRix.ChronusENG.DataModel.Common;
@@ -18,6 +19,7 @@ namespace DataModel.Tests
             using (var db = new ModuleDatabase())
             {
                 db.Tags.Initialize(Module, db.ModulePath);
+                db.IdSequences.SaveLastSequenceId(Module, IdSequenceCategory.None, "X7");
                 Assert.Equal("!1", db.IdSequences.GetNextId(Module, ChronusTagType.ReferenceBlock));
                 Assert.Equal("!2", db.IdSequences.GetNextId(Module, ChronusTagType.ReferenceBlock));
                 db.IdSequences.SaveLastSequenceId(Module, IdSequenceCategory.SystemTagIdForReferenceTag, "!41");
@@ -39,6 +41,13 @@ namespace DataModel.Tests
             using (var db = new ModuleDatabase())
             {
                 db.Tags.Initialize(Module, db.ModulePath);
+                SQLiteConnection connection;
+                db.Connections.TryGetDbConnection(Module, out connection);
+                using (var command = new SQLiteCommand("INSERT INTO History VALUES (40, 1, 100)", connection))
+                {
+                    command.ExecuteNonQuery();
+                }
+
                 var history = new ControlLogicHistoryAccessor(db.IdGenerator, db.Connections);
                 Assert.Equal(0, history.GetTimestamp(Module, ModuleType.PID));
                 history.SaveTimeStamp(Module, ModuleType.PID, 1700000000);

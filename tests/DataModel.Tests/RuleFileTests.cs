@@ -151,6 +151,8 @@ namespace DataModel.Tests
             var clone = (ReferenceObject)reference.Clone();
             Assert.Equal(reference, clone);
             Assert.Equal(reference.GetHashCode(), clone.GetHashCode());
+            clone.ValueType = typeof(int);
+            Assert.Equal(reference.GetHashCode(), clone.GetHashCode());
             clone.RefObjectParameters[0].Name = "OTHER";
             Assert.Equal(reference, clone);
             clone.RefObjectParameters[1].Value = "PV";
