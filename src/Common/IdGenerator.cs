@@ -4,6 +4,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
     using System.Collections.Generic;
     using System.Data.SQLite;
     using System.Diagnostics.CodeAnalysis;
+    using Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic;
     using Welbetor.IA.daltaRix.ChronusENG.DataModel.Logging;
 
     /// <summary>
@@ -56,7 +57,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
 
                 // sqlite_sequence lists only AUTOINCREMENT tables that have had rows inserted. Any
                 // other table will start at 1 in GetNextID.
-                var command = new SQLiteCommand("SELECT name, seq FROM SQLITE_SEQUENCE", connection);
+                var command = new SQLiteCommand(DbQuery.TableIdSequence, connection);
                 SQLiteDataReader reader = null;
 
                 try

@@ -113,17 +113,15 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             // seconds computed by SQLite, so no @LastSaved parameter is bound.
                             if (timeStamp == 0)
                             {
-                                // Same text as DbQuery.AddHistory; the VALUES list relies on
-                                // History having exactly the columns Id, ModuleType, LastSaved in
-                                // that order.
-                                sqliteCommand = new SQLiteCommand("INSERT INTO History \r\n                                            VALUES (@Id, @ModuleType, STRFTIME('%s','now'))", sqliteConnection);
+                                // The VALUES list relies on History having exactly the columns
+                                // Id, ModuleType, LastSaved in that order.
+                                sqliteCommand = new SQLiteCommand(DbQuery.AddHistory, sqliteConnection);
                                 this.AddHistory(moduleType, moduleTypeId, sqliteCommand);
                             }
                             else
                             {
-                                // Same text as DbQuery.AddHistoryAllValues, with the caller's
-                                // timestamp stored unchanged.
-                                sqliteCommand = new SQLiteCommand("INSERT INTO History \r\n                                                    VALUES (@Id, @ModuleType, @LastSaved)", sqliteConnection);
+                                // The caller's timestamp is stored unchanged.
+                                sqliteCommand = new SQLiteCommand(DbQuery.AddHistoryAllValues, sqliteConnection);
                                 this.AddHistory(moduleType, moduleTypeId, timeStamp, sqliteCommand);
                             }
 
@@ -196,7 +194,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     // May hit the database to fill the cache when the module or type is not cached
                     // yet.
                     var moduleTypeId = this.GetModuleTypeId(moduleId, moduleType, sqliteConnection);
-                    sqliteCommand = new SQLiteCommand("SELECT LastSaved\r\n                                                FROM History\r\n                                                WHERE Id = @Id", sqliteConnection);
+                    sqliteCommand = new SQLiteCommand(DbQuery.GetTimestamp, sqliteConnection);
                     sqliteCommand.Parameters.Add("@Id", DbType.Int32).Value = moduleTypeId;
                     myreader = sqliteCommand.ExecuteReader();
 
@@ -324,7 +322,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
             try
             {
-                sqliteCommand = new SQLiteCommand("SELECT Id, ModuleType \r\n                                                FROM History", sqliteConnection);
+                sqliteCommand = new SQLiteCommand(DbQuery.GetStoredModuleTypes, sqliteConnection);
                 myreader = sqliteCommand.ExecuteReader();
 
                 while (myreader.Read())
@@ -412,17 +410,16 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         }
 
         /// <summary>
-        /// Zero is the sentinel for "use the database clock". Texts match
-        /// DbQuery.UpdateHistoryWithCurrentTimeStamp and UpdateHistoryWithOtherTimeStamp.
+        /// Zero is the sentinel for "use the database clock".
         /// </summary>
         private string GetUpdateQuery(long timeStamp)
         {
             if (timeStamp == 0)
             {
-                return "UPDATE History \r\n                                                                    SET LastSaved = STRFTIME('%s','now')\r\n                                                                  WHERE Id = @Id";
+                return DbQuery.UpdateHistoryWithCurrentTimeStamp;
             }
 
-            return "UPDATE History \r\n                                                                SET LastSaved = @LastSaved\r\n                                                              WHERE Id = @Id";
+            return DbQuery.UpdateHistoryWithOtherTimeStamp;
         }
 
         #endregion

@@ -86,9 +86,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     {
                         // If in-memory db has stored module types already, update directly without querying the sqlite database.
                         sqliteCommand = new SQLiteCommand(
-                            @"UPDATE IdSequence
-                                                        SET LastSequenceId = @LastSequenceId
-                                                        WHERE Id = @Id",
+                            DbQuery.UpdateLastSequenceId,
                             sqliteConnection);
 
                         UpdateTimeStamp(id, sqliteCommand, lastSequenceId);
@@ -107,8 +105,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             id = idGenerator.GetNextID(moduleId, "History");
 
                             sqliteCommand = new SQLiteCommand(
-                                @"INSERT INTO IdSequence
-                                                VALUES (@Id, @SequenceCategory, @LastSequenceId)",
+                                DbQuery.AddNewSequence,
                                 sqliteConnection);
 
                             AddSequenceCategory(idSequenceCategory, id, lastSequenceId, sqliteCommand);
@@ -123,9 +120,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             sequenceCategoryRecord.TryGetValue(idSequenceCategory, out id);
 
                             sqliteCommand = new SQLiteCommand(
-                            @"UPDATE IdSequence
-                                                        SET LastSequenceId = @LastSequenceId
-                                                        WHERE Id = @Id",
+                            DbQuery.UpdateLastSequenceId,
                             sqliteConnection);
 
                             UpdateTimeStamp(id, sqliteCommand, lastSequenceId);
@@ -312,9 +307,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     int id = GetSequenceCategoryId(moduleId, idSequenceCategory, sqliteConnection);
 
                     sqliteCommand = new SQLiteCommand(
-                                @"SELECT LastSequenceId
-                                                    FROM IdSequence
-                                                    WHERE Id = @Id",
+                                DbQuery.GetLastSequenceId,
                                 sqliteConnection);
 
                     sqliteCommand.Parameters.Add("@Id", DbType.Int32).Value = id;
@@ -444,8 +437,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             try
             {
                 sqliteCommand = new SQLiteCommand(
-                                        @"SELECT Id, SequenceCategory
-                                                                FROM IdSequence",
+                                        DbQuery.GetStoredSequenceCategories,
                                         sqliteConnection);
 
                 sqliteDataReader = sqliteCommand.ExecuteReader();

@@ -66,10 +66,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 // Plain CREATE TABLE with no IF NOT EXISTS, so a second call on the same database
                 // raises a SQLiteException, which HandleException turns into an
                 // InvalidOperationException.
-                using (var sqlCommand = new SQLiteCommand(@"CREATE TABLE [ModuleRevisionSetting] (
-                                                                    [ControlLogicVersion] INTEGER NOT NULL DEFAULT 1,
-                                                                    [IsLogicModified]  BOOLEAN DEFAULT 0
-                                                                    )", connection))
+                using (var sqlCommand = new SQLiteCommand(DbQuery.CreateModuleRevisionSettingTable, connection))
                 {
                     sqlCommand.ExecuteNonQuery();
                 }
@@ -126,10 +123,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 // The table has no key, so the update targets whichever row comes first by rowid;
                 // any extra rows are left untouched.
-                using (var sqlCommand = new SQLiteCommand(@"UPDATE ModuleRevisionSetting 
-                                                            SET ControlLogicVersion = @ControlLogicVersion,
-                                                                IsLogicModified = @IsLogicModified
-                                                            WHERE rowid in (SELECT rowid FROM ModuleRevisionSetting LIMIT 1)", connection))
+                using (var sqlCommand = new SQLiteCommand(DbQuery.UpdateClassModuleRevision, connection))
                 {
                     // Parameters are added by name, so their order need not match the order in the
                     // SQL text.
@@ -186,8 +180,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             string exceptionMessageFormat = "An error has occurred in getting the Module Revision from ModuleRevisionSetting Table. ModuleId: [{0}], Message: [{1}], StackTrace: [{2}]";
             try
             {
-                using (var sqlCommand = new SQLiteCommand(@"SELECT ControlLogicVersion, IsLogicModified 
-                                                        FROM ModuleRevisionSetting LIMIT 1", connection))
+                using (var sqlCommand = new SQLiteCommand(DbQuery.GetClassModuleRevision, connection))
                 {
                     using (var reader = sqlCommand.ExecuteReader())
                     {
@@ -237,7 +230,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 // Existence is checked through sqlite_master with a bound parameter; ExecuteScalar
                 // returns null when no table of that name exists.
-                using (var sqlCommand = new SQLiteCommand("SELECT name from sqlite_master WHERE type='table' AND name = @TableName", connection))
+                using (var sqlCommand = new SQLiteCommand(DbQuery.CheckIfTableExisted, connection))
                 {
                     sqlCommand.Parameters.Add("TableName", DbType.String).Value = "ModuleRevisionSetting";
 
@@ -344,8 +337,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 // The INSERT has no column list, so the values must stay in table column order:
                 // version first, then the modified flag.
-                using (var sqlCommand = new SQLiteCommand(@"INSERT INTO ModuleRevisionSetting 
-                                                    VALUES (@ControlLogicVersion, @IsLogicModified)", connection))
+                using (var sqlCommand = new SQLiteCommand(DbQuery.AddClassModuleRevisoin, connection))
                 {
                     sqlCommand.Parameters.Add("IsLogicModified", DbType.Boolean).Value = moduleRevision.IsLogicModified;
                     sqlCommand.Parameters.Add("ControlLogicVersion", DbType.Int32).Value = moduleRevision.ControlLogicVersion;

@@ -166,7 +166,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             bool checkTableExist = false;
             try
             {
-                using (var sqlCommand = new SQLiteCommand("SELECT name from sqlite_master WHERE type='table' AND name = @TableName", connection))
+                using (var sqlCommand = new SQLiteCommand(DbQuery.CheckIfTableExisted, connection))
                 {
                     sqlCommand.Parameters.Add("TableName", DbType.String).Value = tableName;
                     if (sqlCommand.ExecuteScalar() != null)
@@ -259,7 +259,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 // Throws SQLiteException if the table was never created, so CreateTable should run
                 // first.
-                using (var sqlCommand = new SQLiteCommand("SELECT * FROM ModuleRuleIOUpdateStates", connection))
+                using (var sqlCommand = new SQLiteCommand(DbQuery.SelectModuleRuleIOUpdateStates, connection))
                 {
                     using (var reader = sqlCommand.ExecuteReader())
                     {
@@ -319,9 +319,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     // added rows go into one multi-row INSERT; a duplicate IOTagName breaks the
                     // primary key and fails the whole statement.
                     var valuesString = addedIOUpdateStates.Select(x => string.Format("('{0}','{1}')", EscapeSqlText(x.IOTagName), EscapeSqlText(x.SignalModificationToken)));
-                    // The doubled braces leave a literal {0} in the text for ExecuteNonQuery to
-                    // fill in with string.Format.
-                    this.ExecuteNonQuery(connection, $"INSERT INTO ModuleRuleIOUpdateStates (IOTagName, SignalModificationToken) VALUES {{0}}", string.Join(",", valuesString));
+                    this.ExecuteNonQuery(connection, DbQuery.InsertModuleRuleIOUpdateState, string.Join(",", valuesString));
                 }
 
                 // Delete logic
@@ -331,7 +329,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     var tagNames = deletedIOUpdateStates.Select(x => string.Format("'{0}'", EscapeSqlText(x.IOTagName)));
                     // One DELETE with an IN list removes every deleted tag at once; tags not in
                     // the table are ignored.
-                    this.ExecuteNonQuery(connection, $"DELETE FROM ModuleRuleIOUpdateStates WHERE IOTagName IN ({{0}})", string.Join(",", tagNames));
+                    this.ExecuteNonQuery(connection, DbQuery.DeleteModuleRuleIOUpdateState, string.Join(",", tagNames));
                 }
 
                 // Modify logic
@@ -344,7 +342,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     var valuesString = modifiedIOUpdateStates.Select(x => string.Format("WHEN '{0}' THEN '{1}' ", EscapeSqlText(x.IOTagName), EscapeSqlText(x.SignalModificationToken)));
                     // The UPDATE has no WHERE, so every row is rewritten, but only listed tags get
                     // a new value.
-                    this.ExecuteNonQuery(connection, $"UPDATE ModuleRuleIOUpdateStates SET SignalModificationToken = (CASE IOTagName {{0}} ELSE SignalModificationToken END)", string.Join(" ", valuesString));
+                    this.ExecuteNonQuery(connection, DbQuery.UpdateModuleRuleIOUpdateState, string.Join(" ", valuesString));
                 }
             }
             catch (SQLiteException)
@@ -410,7 +408,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             switch (tableName)
             {
                 case "ModuleRuleIOUpdateStates":
-                    commandText = @"CREATE TABLE [ModuleRuleIOUpdateStates] ([IOTagName] text PRIMARY KEY NOT NULL,[SignalModificationToken] text)";
+                    commandText = DbQuery.CreateModuleRuleIOUpdateStatesTable;
                     break;
             }
 

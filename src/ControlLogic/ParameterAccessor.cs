@@ -67,9 +67,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 IList<SQLiteDataReader> readerList = new List<SQLiteDataReader>();
                 try
                 {
-                    selectCommand = new SQLiteCommand(string.Format(CultureInfo.InvariantCulture, @"SELECT *
-                                              FROM {0}
-                                              ORDER BY TagId", QueryConstants.Parameter), connection);
+                    selectCommand = new SQLiteCommand(string.Format(CultureInfo.InvariantCulture, DbQuery.GetParameters, QueryConstants.Parameter), connection);
                     reader = selectCommand.ExecuteReader();
                     readerList.Add(reader);
 
@@ -191,8 +189,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             // after the add, the column stays and the next call skips this table.
                             // The command made for an earlier table is disposed first.
                             updateCommand?.Dispose();
-                            updateCommand = new SQLiteCommand(string.Format(@"alter table {0} ADD COLUMN IsEditableEnabled BOOLEAN DEFAULT 1; 
-                                                          UPDATE {1} set IsEditableEnabled = IsEditable", tableName, tableName), connection);
+                            updateCommand = new SQLiteCommand(string.Format(DbQuery.AddIsEditableEnabledColumn, tableName, tableName), connection);
                             updateCommand.ExecuteNonQuery();
                         }
                     }
@@ -325,7 +322,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
                 try
                 {
-                    sqliteCommand = new SQLiteCommand(string.Format(CultureInfo.InvariantCulture, "PRAGMA table_info({0})", tableName), sqliteConnection);
+                    sqliteCommand = new SQLiteCommand(string.Format(CultureInfo.InvariantCulture, DbQuery.GetParameterColumns, tableName), sqliteConnection);
                     sqliteReader = sqliteCommand.ExecuteReader();
                     var nameIndex = sqliteReader.GetOrdinal(QueryConstants.Name);
                     while (sqliteReader.Read())

@@ -30,20 +30,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 // TagId cascades on tag delete only when SQLite foreign key enforcement is
                 // switched on for the connection.
                 using (
-                    SQLiteCommand command = new SQLiteCommand(@"CREATE TABLE [ReferenceParameter] (
-                [Id] INTEGER  PRIMARY KEY AUTOINCREMENT NULL,
-                [TagId] INTEGER  NOT NULL REFERENCES Tag(Id) ON DELETE CASCADE,
-                [Name] NVARCHAR(50)  NULL,
-                [DataIndex] INTEGER  NULL,
-                [SubId] NVARCHAR(50)  NULL,
-                [BaseClassValue] NVARCHAR(1000)  NULL,
-                [Value] NVARCHAR(1000) NULL,
-                [IsEditable] BOOLEAN  NULL,
-                [Type] INTEGER  NULL,
-                [IsRuleEnabled] BOOLEAN NULL,
-                [ConnectedTagId] INTEGER  NULL,
-                [DisplayNo] INTEGER  NULL
-            )",
+                    SQLiteCommand command = new SQLiteCommand(DbQuery.AddReferenceParameterTable,
                         sqliteConnection))
                 {
                     command.ExecuteNonQuery();
@@ -77,9 +64,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                         new SQLiteCommand(
                             string.Format(
                                 CultureInfo.InvariantCulture,
-                                @"SELECT *
-                                              FROM {0}
-                                              ORDER BY TagId",
+                                DbQuery.GetParameters,
                                 "ReferenceParameter"),
                             sqliteConnection))
                 {
@@ -121,8 +106,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 command = new SQLiteCommand(
                             string.Format(
                                 CultureInfo.InvariantCulture,
-                                @"INSERT INTO {0}(Id, TagId, Name, DataIndex, SubId, BaseClassValue, Value, IsEditable, Type, IsRuleEnabled, ConnectedTagId, DisplayNo)
-                                                VALUES(@Id, @TagId, @Name, @DataIndex, @SubId, @BaseClassValue, @Value, @IsEditable, @Type, @IsRuleEnabled, @ConnectedTagId, @DisplayNo)",
+                                DbQuery.AddParameter,
                                 "ReferenceParameter"),
                             sqliteConnection);
             }
@@ -131,8 +115,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 command = new SQLiteCommand(
                             string.Format(
                                 CultureInfo.InvariantCulture,
-                                @"INSERT INTO {0}(Id, TagId, Name, DataIndex, SubId, BaseClassValue, Value, IsEditable, Type, IsRuleEnabled, ConnectedTagId, DisplayNo)
-                                                VALUES(@Id, @TagId, @Name, @DataIndex, @SubId, @BaseClassValue, @Value, @IsEditable, @Type, @IsRuleEnabled, @ConnectedTagId, @DisplayNo)",
+                                DbQuery.AddParameter,
                                 "Parameter"),
                             sqliteConnection);
             }
@@ -169,8 +152,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     command = new SQLiteCommand(
                                 string.Format(
                                     CultureInfo.InvariantCulture,
-                                    @"DELETE FROM {0} 
-                                                    WHERE Id = @Id",
+                                    DbQuery.DeleteParameter,
                                     "ReferenceParameter"),
                                 sqliteConnection);
                 }
@@ -180,8 +162,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 command = new SQLiteCommand(
                             string.Format(
                                 CultureInfo.InvariantCulture,
-                                @"DELETE FROM {0} 
-                                                    WHERE Id = @Id",
+                                DbQuery.DeleteParameter,
                                 "Parameter"),
                             sqliteConnection);
             }
@@ -219,14 +200,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     command = new SQLiteCommand(
                                 string.Format(
                                     CultureInfo.InvariantCulture,
-                                    @"UPDATE {0}
-                                                    SET Value = @Value, 
-                                                        IsEditable = @IsEditable,
-                                                        IsRuleEnabled = @IsRuleEnabled,
-                                                        BaseClassValue = @BaseClassValue, 
-                                                        DisplayNo = @DisplayNo,
-                                                        ConnectedTagId = @ConnectedTagId                                                    
-                                                    WHERE Id = @Id",
+                                    DbQuery.UpdateParameter,
                                     "ReferenceParameter"),
                                 sqliteConnection);
                 }
@@ -236,14 +210,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 command = new SQLiteCommand(
                             string.Format(
                                 CultureInfo.InvariantCulture,
-                                @"UPDATE {0}
-                                                    SET Value = @Value, 
-                                                        IsEditable = @IsEditable,
-                                                        IsRuleEnabled = @IsRuleEnabled,
-                                                        BaseClassValue = @BaseClassValue, 
-                                                        DisplayNo = @DisplayNo,
-                                                        ConnectedTagId = @ConnectedTagId                                                    
-                                                    WHERE Id = @Id",
+                                DbQuery.UpdateParameter,
                                 "Parameter"),
                             sqliteConnection);
             }
@@ -279,7 +246,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             const string TABLENAMEPARAM = "@TableName";
             // The table name is bound as a parameter, not formatted into the SQL, because it is
             // compared as a value in sqlite_master.
-            using (SQLiteCommand command = new SQLiteCommand("SELECT name from sqlite_master WHERE type='table' AND name = @TableName", sqliteConnection))
+            using (SQLiteCommand command = new SQLiteCommand(DbQuery.CheckIfTableExisted, sqliteConnection))
             {
                 command.Parameters.Add(TABLENAMEPARAM, System.Data.DbType.String).Value = tableName;
 

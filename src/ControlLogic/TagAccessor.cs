@@ -207,7 +207,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
                 try
                 {
-                    command = new SQLiteCommand("SELECT * FROM Tag", connection);
+                    command = new SQLiteCommand(DbQuery.GetTags, connection);
 
                     reader = command.ExecuteReader();
 
@@ -281,9 +281,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     {
                         case DataState.New:
                             {
-                                command = new SQLiteCommand(
-                            @"INSERT INTO Tag (Id, IsMasterTag, ScanOrder, SystemTagId, ChxTagType, IsNameEditable)
-                                            VALUES (@Id, @IsMasterTag, @ScanOrder, @SystemTagId, @ChxTagType, @IsNameEditable)", connection);
+                                command = new SQLiteCommand(DbQuery.AddTag, connection);
 
                                 this.AddTag(command, tag);
                             }
@@ -291,9 +289,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                         case DataState.Deleted:
                             {
 
-                                command = new SQLiteCommand(
-                            @"DELETE FROM Tag
-                                            WHERE Id = @Id", connection);
+                                command = new SQLiteCommand(DbQuery.DeleteTag, connection);
 
                                 // Reference parameters of the tag are removed by the ON DELETE
                                 // CASCADE on ReferenceParameter.TagId, as long as foreign keys are
@@ -305,12 +301,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             {
                                 // Only the scan order and the two flags are saved; SystemTagId and
                                 // ChxTagType stay as they were inserted.
-                                command = new SQLiteCommand(
-                            @"UPDATE Tag
-                                                SET ScanOrder = @ScanOrder,
-                                                    IsNameEditable = @IsNameEditable,
-                                                    IsMasterTag = @IsMasterTag
-                                                WHERE Id = @Id", connection);
+                                command = new SQLiteCommand(DbQuery.UpdateTag, connection);
 
                                 this.UpdateTag(command, tag);
                             }
@@ -378,8 +369,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 try
                 {
-                    command = new SQLiteCommand(
-                               @"VACUUM", connection);
+                    command = new SQLiteCommand(DbQuery.VacuumDB, connection);
 
                     // SQLite refuses VACUUM inside an open transaction, so call it outside
                     // StartTransaction and EndTransaction.
