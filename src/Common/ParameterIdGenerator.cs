@@ -2,6 +2,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
 {
     using System;
     using System.Collections.Generic;
+    using Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic;
 
     /// <summary>
     /// Adds a "CombinedParametersGenerator" counter that starts at the larger of the Parameter and
@@ -19,11 +20,11 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
             int paramCnt;
             // Without a Parameter or a ReferenceParameter sequence no combined entry is added; a
             // missing Parameter sequence counts as 0.
-            if (ids.TryGetValue("Parameter", out paramCnt) || ids.ContainsKey("ReferenceParameter"))
+            if (ids.TryGetValue(QueryConstants.Parameter, out paramCnt) || ids.ContainsKey(QueryConstants.ReferenceParameter))
             {
                 int refParamCnt;
                 var max = paramCnt;
-                if (ids.TryGetValue("ReferenceParameter", out refParamCnt))
+                if (ids.TryGetValue(QueryConstants.ReferenceParameter, out refParamCnt))
                 {
                     // For example, Parameter 120 and ReferenceParameter 150 give a start of 150,
                     // so the next id is 151.
@@ -31,7 +32,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
                 }
 
                 // Add throws if the table already holds a sequence with this name.
-                ids.Add("CombinedParametersGenerator", max);
+                ids.Add(QueryConstants.CombinedParametersGenerator, max);
             }
         }
     }

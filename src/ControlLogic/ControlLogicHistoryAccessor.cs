@@ -108,7 +108,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                         {
                             // The id comes from the shared generator under the "History" category
                             // rather than from SQLite, so rows are written with an explicit id.
-                            moduleTypeId = this.idGenerator.GetNextID(moduleId, "History");
+                            moduleTypeId = this.idGenerator.GetNextID(moduleId, QueryConstants.History);
                             // A zero timestamp means "now": STRFTIME('%s','now') writes Unix
                             // seconds computed by SQLite, so no @LastSaved parameter is bound.
                             if (timeStamp == 0)
@@ -195,7 +195,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     // yet.
                     var moduleTypeId = this.GetModuleTypeId(moduleId, moduleType, sqliteConnection);
                     sqliteCommand = new SQLiteCommand(DbQuery.GetTimestamp, sqliteConnection);
-                    sqliteCommand.Parameters.Add("@Id", DbType.Int32).Value = moduleTypeId;
+                    sqliteCommand.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = moduleTypeId;
                     myreader = sqliteCommand.ExecuteReader();
 
                     // Id is expected to be unique; should several rows match, the last one read
@@ -204,7 +204,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     {
                         // A DBNull in LastSaved makes Convert.ToInt64 throw InvalidCastException,
                         // which is wrapped below.
-                        timestamp = Convert.ToInt64(myreader["LastSaved"]);
+                        timestamp = Convert.ToInt64(myreader[QueryConstants.LastSaved]);
                     }
                 }
                 catch (FormatException err)
@@ -330,10 +330,10 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     // Each History row maps one ModuleType to its Id. Two rows with the same
                     // ModuleType make Dictionary.Add throw ArgumentException, which the catch
                     // below does not wrap.
-                    var id = Convert.ToInt32(myreader["Id"]);
+                    var id = Convert.ToInt32(myreader[QueryConstants.Id]);
                     // The integer is cast without validation, so a value outside the enum still
                     // becomes a ModuleType key.
-                    var moduleType = (ModuleType)Convert.ToInt32(myreader["ModuleType"]);
+                    var moduleType = (ModuleType)Convert.ToInt32(myreader[QueryConstants.ModuleType]);
                     storedModuleTypes.Add(moduleType, id);
                 }
             }
@@ -369,12 +369,12 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         /// <param name="timestamp">   The timestamp to be set. </param>
         private void UpdateTimeStamp(int id, SQLiteCommand command, long timestamp)
         {
-            command.Parameters.Add("@Id", DbType.Int32).Value = id;
+            command.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = id;
             // For a zero timestamp the current-time query has no @LastSaved placeholder, so none
             // is bound; this must match the choice made in GetUpdateQuery.
             if (timestamp != 0)
             {
-                command.Parameters.Add("@LastSaved", DbType.Int64).Value = timestamp;
+                command.Parameters.Add(QueryConstants.AtLastSaved, DbType.Int64).Value = timestamp;
             }
 
             command.ExecuteNonQuery();
@@ -389,10 +389,10 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         /// <param name="command"> Command object. </param>
         private void AddHistory(ModuleType moduleType, int id, long timestamp, SQLiteCommand command)
         {
-            command.Parameters.Add("@Id", DbType.Int32).Value = id;
+            command.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = id;
             // The enum is bound as its Int32 value, the form GetStoredModuleTypes reads back.
-            command.Parameters.Add("@ModuleType", DbType.Int32).Value = moduleType;
-            command.Parameters.Add("@LastSaved", DbType.Int64).Value = timestamp;
+            command.Parameters.Add(QueryConstants.AtModuleType, DbType.Int32).Value = moduleType;
+            command.Parameters.Add(QueryConstants.AtLastSaved, DbType.Int64).Value = timestamp;
             command.ExecuteNonQuery();
         }
 
@@ -404,8 +404,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         /// <param name="command"> Command object. </param>
         private void AddHistory(ModuleType moduleType, int id, SQLiteCommand command)
         {
-            command.Parameters.Add("@Id", DbType.Int32).Value = id;
-            command.Parameters.Add("@ModuleType", DbType.Int32).Value = moduleType;
+            command.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = id;
+            command.Parameters.Add(QueryConstants.AtModuleType, DbType.Int32).Value = moduleType;
             command.ExecuteNonQuery();
         }
 

@@ -102,7 +102,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                         // GetSequenceCategoryId.
                         if (!sequenceCategoryRecord.ContainsKey(idSequenceCategory))
                         {
-                            id = idGenerator.GetNextID(moduleId, "History");
+                            id = idGenerator.GetNextID(moduleId, QueryConstants.History);
 
                             sqliteCommand = new SQLiteCommand(
                                 DbQuery.AddNewSequence,
@@ -310,7 +310,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                                 DbQuery.GetLastSequenceId,
                                 sqliteConnection);
 
-                    sqliteCommand.Parameters.Add("@Id", DbType.Int32).Value = id;
+                    sqliteCommand.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = id;
 
                     sqliteDataReader = sqliteCommand.ExecuteReader();
 
@@ -318,7 +318,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     // one read wins.
                     while (sqliteDataReader.Read())
                     {
-                        retrievedLastSequenceId = Convert.ToString(sqliteDataReader["LastSequenceId"]);
+                        retrievedLastSequenceId = Convert.ToString(sqliteDataReader[QueryConstants.LastSequenceId]);
                     }
                 }
                 catch (FormatException formatException)
@@ -444,10 +444,10 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
                 while (sqliteDataReader.Read())
                 {
-                    int readId = Convert.ToInt32(sqliteDataReader["Id"]);
+                    int readId = Convert.ToInt32(sqliteDataReader[QueryConstants.Id]);
                     // The SequenceCategory column stores the enum's integer value, matching what
                     // AddSequenceCategory writes.
-                    IdSequenceCategory readIdSequenceCategory = (IdSequenceCategory)Convert.ToInt32(sqliteDataReader["SequenceCategory"]);
+                    IdSequenceCategory readIdSequenceCategory = (IdSequenceCategory)Convert.ToInt32(sqliteDataReader[QueryConstants.SequenceCategory]);
                     sequenceCategoryRecord.Add(readIdSequenceCategory, readId);
                 }
             }
@@ -484,17 +484,17 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         /// </summary>
         private void UpdateTimeStamp(int id, SQLiteCommand command, string lastSequenceId)
         {
-            command.Parameters.Add("@Id", DbType.Int32).Value = id;
-            command.Parameters.Add("@LastSequenceId", DbType.String).Value = lastSequenceId;
+            command.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = id;
+            command.Parameters.Add(QueryConstants.AtLastSequenceId, DbType.String).Value = lastSequenceId;
             command.ExecuteNonQuery();
         }
 
         private void AddSequenceCategory(IdSequenceCategory idSequenceCategory, int id, string lastSequenceId, SQLiteCommand command)
         {
-            command.Parameters.Add("@Id", DbType.Int32).Value = id;
+            command.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = id;
             // The enum is written as its integer value so GetStoredModuleTypes can cast it back.
-            command.Parameters.Add("@SequenceCategory", DbType.Int32).Value = idSequenceCategory;
-            command.Parameters.Add("@LastSequenceId", DbType.String).Value = lastSequenceId;
+            command.Parameters.Add(QueryConstants.AtSequenceCategory, DbType.Int32).Value = idSequenceCategory;
+            command.Parameters.Add(QueryConstants.AtLastSequenceId, DbType.String).Value = lastSequenceId;
             command.ExecuteNonQuery();
         }
 

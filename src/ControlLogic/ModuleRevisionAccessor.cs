@@ -127,8 +127,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 {
                     // Parameters are added by name, so their order need not match the order in the
                     // SQL text.
-                    sqlCommand.Parameters.Add("IsLogicModified", DbType.Boolean).Value = moduleRevision.IsLogicModified;
-                    sqlCommand.Parameters.Add("ControlLogicVersion", DbType.Int32).Value = moduleRevision.ControlLogicVersion;
+                    sqlCommand.Parameters.Add(QueryConstants.IsLogicModified, DbType.Boolean).Value = moduleRevision.IsLogicModified;
+                    sqlCommand.Parameters.Add(QueryConstants.ControlLogicVersion, DbType.Int32).Value = moduleRevision.ControlLogicVersion;
                     var retVal = sqlCommand.ExecuteNonQuery();
                     
                     // Zero rows changed means the table exists but is empty, which is reported as
@@ -190,8 +190,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             // Convert with a culture turns a stored value that is not a number
                             // into a FormatException, which HandleException wraps as
                             // InvalidOperationException.
-                            var controlLogicVersion = Convert.ToInt32(reader["ControlLogicVersion"], CultureInfo.CurrentCulture);
-                            moduleRevision = new ModuleRevision(Convert.ToBoolean(reader["IsLogicModified"], CultureInfo.CurrentCulture), controlLogicVersion);
+                            var controlLogicVersion = Convert.ToInt32(reader[QueryConstants.ControlLogicVersion], CultureInfo.CurrentCulture);
+                            moduleRevision = new ModuleRevision(Convert.ToBoolean(reader[QueryConstants.IsLogicModified], CultureInfo.CurrentCulture), controlLogicVersion);
                         }
                     }
                 }
@@ -232,7 +232,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 // returns null when no table of that name exists.
                 using (var sqlCommand = new SQLiteCommand(DbQuery.CheckIfTableExisted, connection))
                 {
-                    sqlCommand.Parameters.Add("TableName", DbType.String).Value = "ModuleRevisionSetting";
+                    sqlCommand.Parameters.Add(QueryConstants.TableName, DbType.String).Value = QueryConstants.ModuleRevisionSetting;
 
                     if (sqlCommand.ExecuteScalar() != null)
                     {
@@ -339,8 +339,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 // version first, then the modified flag.
                 using (var sqlCommand = new SQLiteCommand(DbQuery.AddClassModuleRevisoin, connection))
                 {
-                    sqlCommand.Parameters.Add("IsLogicModified", DbType.Boolean).Value = moduleRevision.IsLogicModified;
-                    sqlCommand.Parameters.Add("ControlLogicVersion", DbType.Int32).Value = moduleRevision.ControlLogicVersion;
+                    sqlCommand.Parameters.Add(QueryConstants.IsLogicModified, DbType.Boolean).Value = moduleRevision.IsLogicModified;
+                    sqlCommand.Parameters.Add(QueryConstants.ControlLogicVersion, DbType.Int32).Value = moduleRevision.ControlLogicVersion;
                     var retVal = sqlCommand.ExecuteNonQuery();
 
                     if (retVal != 0)

@@ -168,7 +168,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 using (var sqlCommand = new SQLiteCommand(DbQuery.CheckIfTableExisted, connection))
                 {
-                    sqlCommand.Parameters.Add("TableName", DbType.String).Value = tableName;
+                    sqlCommand.Parameters.Add(QueryConstants.TableName, DbType.String).Value = tableName;
                     if (sqlCommand.ExecuteScalar() != null)
                     {
                         checkTableExist = true;
@@ -373,8 +373,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         private IOUpdateState ReadIOUpdateStateFromDb(SQLiteDataReader reader)
         {
             var ioUpdateState = new IOUpdateState();
-            ioUpdateState.IOTagName = Convert.ToString(reader["IOTagName"]);
-            ioUpdateState.SignalModificationToken = Convert.ToString(reader["SignalModificationToken"]);
+            ioUpdateState.IOTagName = Convert.ToString(reader[QueryConstants.IOTagName]);
+            ioUpdateState.SignalModificationToken = Convert.ToString(reader[QueryConstants.SignalModificationToken]);
             // Rows loaded from the database are marked unchanged so a later Save does not write
             // them back.
             ioUpdateState.DataState = DataState.NoChanges;
@@ -407,7 +407,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             string commandText = string.Empty;
             switch (tableName)
             {
-                case "ModuleRuleIOUpdateStates":
+                case QueryConstants.ModuleRuleIOUpdateStates:
                     commandText = DbQuery.CreateModuleRuleIOUpdateStatesTable;
                     break;
             }

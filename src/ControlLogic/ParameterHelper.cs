@@ -25,7 +25,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
             // The table is created lazily, so older module databases without it are upgraded on
             // first use rather than failing.
-            if (!DoesTableExist(sqliteConnection, "ReferenceParameter"))
+            if (!DoesTableExist(sqliteConnection, QueryConstants.ReferenceParameter))
             {
                 // TagId cascades on tag delete only when SQLite foreign key enforcement is
                 // switched on for the connection.
@@ -55,7 +55,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             // Stays null when the table does not exist, so callers must handle a null reader as
             // "no reference parameters".
             SQLiteDataReader reader = null;
-            if (this.DoesTableExist(sqliteConnection, "ReferenceParameter"))
+            if (this.DoesTableExist(sqliteConnection, QueryConstants.ReferenceParameter))
             {
                 // Disposing the command does not close the returned reader; the caller owns the
                 // reader and must close it.
@@ -65,7 +65,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             string.Format(
                                 CultureInfo.InvariantCulture,
                                 DbQuery.GetParameters,
-                                "ReferenceParameter"),
+                                QueryConstants.ReferenceParameter),
                             sqliteConnection))
                 {
                     reader = command.ExecuteReader();
@@ -107,7 +107,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             string.Format(
                                 CultureInfo.InvariantCulture,
                                 DbQuery.AddParameter,
-                                "ReferenceParameter"),
+                                QueryConstants.ReferenceParameter),
                             sqliteConnection);
             }
             else
@@ -116,7 +116,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             string.Format(
                                 CultureInfo.InvariantCulture,
                                 DbQuery.AddParameter,
-                                "Parameter"),
+                                QueryConstants.Parameter),
                             sqliteConnection);
             }
 
@@ -147,13 +147,13 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 // Returns a null command when the table is missing, since no reference parameter
                 // can exist yet; callers must check for null.
-                if (this.DoesTableExist(sqliteConnection, "ReferenceParameter"))
+                if (this.DoesTableExist(sqliteConnection, QueryConstants.ReferenceParameter))
                 {
                     command = new SQLiteCommand(
                                 string.Format(
                                     CultureInfo.InvariantCulture,
                                     DbQuery.DeleteParameter,
-                                    "ReferenceParameter"),
+                                    QueryConstants.ReferenceParameter),
                                 sqliteConnection);
                 }
             }
@@ -163,7 +163,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             string.Format(
                                 CultureInfo.InvariantCulture,
                                 DbQuery.DeleteParameter,
-                                "Parameter"),
+                                QueryConstants.Parameter),
                             sqliteConnection);
             }
 
@@ -193,7 +193,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 // Returns null when the table is missing, as in the delete path; callers must
                 // check for null before binding values.
-                if (DoesTableExist(sqliteConnection, "ReferenceParameter"))
+                if (DoesTableExist(sqliteConnection, QueryConstants.ReferenceParameter))
                 {
                     // Name, DataIndex, SubId, Type and TagId are not updated; those columns keep
                     // the values they had at insert.
@@ -201,7 +201,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                                 string.Format(
                                     CultureInfo.InvariantCulture,
                                     DbQuery.UpdateParameter,
-                                    "ReferenceParameter"),
+                                    QueryConstants.ReferenceParameter),
                                 sqliteConnection);
                 }
             }
@@ -211,7 +211,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             string.Format(
                                 CultureInfo.InvariantCulture,
                                 DbQuery.UpdateParameter,
-                                "Parameter"),
+                                QueryConstants.Parameter),
                             sqliteConnection);
             }
 

@@ -130,7 +130,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
             // New tags start with both State and PreviousState set to New, so the first Save
             // inserts them.
-            Tag tag = new Tag(this.idGenerator.GetNextID(moduleId, "Tag")) { State = DataState.New, PreviousState = DataState.New };
+            Tag tag = new Tag(this.idGenerator.GetNextID(moduleId, QueryConstants.Tag)) { State = DataState.New, PreviousState = DataState.New };
             return tag;
         }
 
@@ -409,12 +409,12 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             {
                 // Every column must be non-null, because Convert on DBNull throws
                 // InvalidCastException, which is logged and rethrown.
-                tag = new Tag(Convert.ToInt32(reader["Id"]));
-                tag.IsMasterTag = Convert.ToBoolean(reader["IsMasterTag"]);
-                tag.IsNameEditable = Convert.ToBoolean(reader["IsNameEditable"]);
-                tag.ScanOrder = Convert.ToInt32(reader["ScanOrder"]);
-                tag.SystemTagId = Convert.ToString(reader["SystemTagId"]);
-                tag.ChxTagType = (ChronusTagType)Convert.ToInt32(reader["ChxTagType"]);
+                tag = new Tag(Convert.ToInt32(reader[QueryConstants.Id]));
+                tag.IsMasterTag = Convert.ToBoolean(reader[QueryConstants.IsMasterTag]);
+                tag.IsNameEditable = Convert.ToBoolean(reader[QueryConstants.IsNameEditable]);
+                tag.ScanOrder = Convert.ToInt32(reader[QueryConstants.ScanOrder]);
+                tag.SystemTagId = Convert.ToString(reader[QueryConstants.SystemTagId]);
+                tag.ChxTagType = (ChronusTagType)Convert.ToInt32(reader[QueryConstants.ChxTagType]);
                 // Records the stored scan order as the last saved one, so later edits can be
                 // compared against the database value.
                 tag.LastSavedScanOrder = tag.ScanOrder;
@@ -508,29 +508,29 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
         private void AddTag(SQLiteCommand command, Tag tag)
         {
-            command.Parameters.Add("@Id", System.Data.DbType.Int32).Value = tag.Id;
-            command.Parameters.Add("@ScanOrder", System.Data.DbType.Int32).Value = tag.ScanOrder;
-            command.Parameters.Add("@IsMasterTag", System.Data.DbType.Boolean).Value = tag.IsMasterTag;
-            command.Parameters.Add("@SystemTagId", System.Data.DbType.String).Value = tag.SystemTagId;
+            command.Parameters.Add(QueryConstants.AtId, System.Data.DbType.Int32).Value = tag.Id;
+            command.Parameters.Add(QueryConstants.AtScanOrder, System.Data.DbType.Int32).Value = tag.ScanOrder;
+            command.Parameters.Add(QueryConstants.AtIsMasterTag, System.Data.DbType.Boolean).Value = tag.IsMasterTag;
+            command.Parameters.Add(QueryConstants.AtSystemTagId, System.Data.DbType.String).Value = tag.SystemTagId;
             // The enum is bound boxed; ReadTagFromDb reads it back through Convert.ToInt32 and
             // casts it to ChronusTagType.
-            command.Parameters.Add("@ChxTagType", System.Data.DbType.Int32).Value = tag.ChxTagType;
-            command.Parameters.Add("@IsNameEditable", System.Data.DbType.Boolean).Value = tag.IsNameEditable;
+            command.Parameters.Add(QueryConstants.AtChxTagType, System.Data.DbType.Int32).Value = tag.ChxTagType;
+            command.Parameters.Add(QueryConstants.AtIsNameEditable, System.Data.DbType.Boolean).Value = tag.IsNameEditable;
             command.ExecuteNonQuery();
         }
 
         private void DeleteTag(SQLiteCommand command, int tagId)
         {
-            command.Parameters.Add("@Id", System.Data.DbType.Int32).Value = tagId;
+            command.Parameters.Add(QueryConstants.AtId, System.Data.DbType.Int32).Value = tagId;
             command.ExecuteNonQuery();
         }
 
         private void UpdateTag(SQLiteCommand command, Tag tag)
         {
-            command.Parameters.Add("@Id", System.Data.DbType.Int32).Value = tag.Id;
-            command.Parameters.Add("@ScanOrder", System.Data.DbType.Int32).Value = tag.ScanOrder;
-            command.Parameters.Add("@IsNameEditable", System.Data.DbType.Boolean).Value = tag.IsNameEditable;
-            command.Parameters.Add("@IsMasterTag", System.Data.DbType.Boolean).Value = tag.IsMasterTag;
+            command.Parameters.Add(QueryConstants.AtId, System.Data.DbType.Int32).Value = tag.Id;
+            command.Parameters.Add(QueryConstants.AtScanOrder, System.Data.DbType.Int32).Value = tag.ScanOrder;
+            command.Parameters.Add(QueryConstants.AtIsNameEditable, System.Data.DbType.Boolean).Value = tag.IsNameEditable;
+            command.Parameters.Add(QueryConstants.AtIsMasterTag, System.Data.DbType.Boolean).Value = tag.IsMasterTag;
             command.ExecuteNonQuery();
         }
        #endregion
