@@ -35,7 +35,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
         {
             // For example, ("SV", 2) gives "SV_2"; an underscore inside parameterName breaks
             // parsing back in ExtractParameterKeyElements.
-            return string.Format("{0}_{1}", parameterName, index);
+            return string.Format(DataManipulationConstants.UniqueKeyFormat, parameterName, index);
         }
 
         public static string CreateParameterKey(string parameterName, int index, string subId)
@@ -45,7 +45,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
             // trailing underscore, e.g. ("PV", 4, null) gives "PV_4_".
             if (subId != string.Empty)
             {
-                uniqueKey = string.Format("{0}_{1}_{2}", parameterName, index, subId);
+                uniqueKey = string.Format(DataManipulationConstants.UniqueKeyFormatThree, parameterName, index, subId);
                 return uniqueKey;
             }
             return CreateUniqueKey(parameterName, index);
@@ -57,11 +57,11 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
             {
                 // For example, 12 as a link block gives "@12" and as a reference block gives
                 // "!12"; GetRawSystemTagId strips the one-character prefix again.
-                uniqueSystemTagId = string.Format(CultureInfo.InvariantCulture, "{0}{1}", "@", systemTagId);
+                uniqueSystemTagId = string.Format(CultureInfo.InvariantCulture, DataManipulationConstants.LinkSytemTagIdFormat, DataManipulationConstants.LinkBlockIndicator, systemTagId);
             }
             else if (chxTagType == ChronusTagType.ReferenceBlock)
             {
-                uniqueSystemTagId = string.Format(CultureInfo.InvariantCulture, "!{0}", systemTagId);
+                uniqueSystemTagId = string.Format(CultureInfo.InvariantCulture, DataManipulationConstants.SystemTagIdRefTagFormat, systemTagId);
             }
             else
             {
@@ -78,17 +78,17 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
             }
             // The split is limited to three parts, so the subId may itself contain underscores;
             // e.g. "PV_3_A_B" gives "PV", 3 and "A_B".
-            string[] uniqueKeyParts = uniqueKey.Split(new char[] { '_' }, 3);
+            string[] uniqueKeyParts = uniqueKey.Split(new char[] { DataManipulationConstants.UniqueKeySeparator }, DataManipulationConstants.UniqueKeyMaxElementNumbers);
             parameterName = string.Empty;
             subId = string.Empty;
-            if (uniqueKeyParts.Length == 3)
+            if (uniqueKeyParts.Length == DataManipulationConstants.UniqueKeyMaxElementNumbers)
             {
-                subId = uniqueKeyParts[2];
+                subId = uniqueKeyParts[DataManipulationConstants.ParameteSubIdPositionInUniqueKey];
             }
-            parameterName = uniqueKeyParts[0];
+            parameterName = uniqueKeyParts[DataManipulationConstants.ParameterNamePositionInUniqueKey];
             index = 0;
             // A key without an underscore yields index 0 and an empty subId rather than an error.
-            if ((uniqueKeyParts.Length > 1) && !int.TryParse(uniqueKeyParts[1], out index))
+            if ((uniqueKeyParts.Length > 1) && !int.TryParse(uniqueKeyParts[DataManipulationConstants.ParameterIndexPositionInUniqueKey], out index))
             {
                 throw new InvalidOperationException("Data Index can not be parsed to a integer value");
             }
@@ -147,9 +147,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
         public static string ReplaceTagNameInConnectorValue(string rawConnectorValue, string newTagName)
         {
             // The old tag name ends at the first separator, whatever its length.
-            int count = rawConnectorValue.IndexOf(DataManipulationConstants.ConnectorTagNameSeparator);
-            string str1 = rawConnectorValue.Substring(count);
-            return (newTagName + str1);
+            int tagNameEnd = rawConnectorValue.IndexOf(DataManipulationConstants.ConnectorTagNameSeparator);
+            return newTagName + rawConnectorValue.Substring(tagNameEnd);
         }
         #endregion
         public static PropertyInfo[] GetPropertiesToBeSet(Type type)

@@ -182,7 +182,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             this.connectedTagId = -1;
             this.connectedTag = null;
             this.isTuningParameter = false;
-            this.displayNo = 0;
+            this.displayNo = DataManipulationConstants.DefaultDisplayNo;
             this.lastSavedIsEditable = true;
         }
 

@@ -226,7 +226,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         {
             // Both ETAG_4 and EINS_4 are not user editable.
             if (parameter.ParentTag.ChxTagType.Equals(ChronusTagType.ReferenceBlock)
-                && !parameter.Key.Equals("ETAG_4") && !parameter.Key.Equals("EINS_4"))
+                && !parameter.Key.Equals(ParameterPropertyNames.TAG_NAME) && !parameter.Key.Equals(ParameterPropertyNames.MODEL_NAME))
             {
                 return true;
             }

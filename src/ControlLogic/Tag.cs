@@ -111,7 +111,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             this.isMasterTag = false;
             // Overwrites the empty string set just above, so a fresh tag always starts with "-1"
             // as its SystemTagId.
-            this.systemTagId = "-1";
+            this.systemTagId = DataManipulationConstants.DefaultSystemTagId;
 
             // Set through the field, not the property, so that building a tag does not trigger
             // StateHelper.PropertyUpdated.

@@ -22,9 +22,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic.Extensions
             // Link blocks hold their name under a different parameter key than every other tag
             // type, so name lookups must go through this method rather than a fixed key.
             if (tag.ChxTagType.Equals(ChronusTagType.LinkBlock))
-                return "RTAG_4";
+                return ParameterPropertyNames.TAG_NAME_LINK;
             else
-                return "ETAG_4";
+                return ParameterPropertyNames.TAG_NAME;
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic.Extensions
         public static string GetParameterKeyForInstrumentType(this Tag tag)
         {
 				// The key is the same for every tag type; the tag argument is unused.
-				return "EINS_4";
+				return ParameterPropertyNames.MODEL_NAME;
             
         }
 
@@ -152,9 +152,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic.Extensions
         public static IEnumerable<Parameter> GetParameterConnectors(this Tag tag)
         {
             // Names are compared with ordinal equality, so the match is case-sensitive.
-            return tag.Parameters.Values.Where(p => p.Name == "CNCT" ||
-            p.Name == "ACNC" ||
-            p.Name == "RCNC");
+            return tag.Parameters.Values.Where(p => p.Name == TypParameterNames.CNCT ||
+            p.Name == TypParameterNames.ACNC ||
+            p.Name == TypParameterNames.RCNC);
         }
 
         public static bool IsReferenceBlockIO(this Tag tag)
