@@ -63,27 +63,27 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Message
             // Each attribute is added once, in this order; ALARM_PROFILE_ID stays empty and
             // revision "0", so ReadUsedAlarmProfiles skips an element that still has these
             // defaults.
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("DETECTION", "Enable"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_PROFILE_ID", ""));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_PROFILE_REVISION", "0"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_PRIORITY", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("TAG_MARK_COLOR", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("PURPOSE", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("CONSEQUENCE", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("TIME_TO_RESPOND", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("GUIDANCE", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("AUTO_CLEAR", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MONITORING_DENIED_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MONITORING_DENIED_USER_G", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ACKNOWLEDGEMENT_DENIED_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ACKNOWLEDGEMENT_DENIED_USER_G", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MANUAL_RESET_PERMITTED_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MANUAL_RESET_PERMITTED_USER_G", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MANUAL_RESET_DENIED_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MANUAL_RESET_DENIED_USER_G", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_GROUP", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("SHELVING", "(NONE)"));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.DETECTION_ATTR_NAME, AlarmMessageConstants.DETECTION_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_PROFILE_ID_KEY_ATTR_NAME, AlarmMessageConstants.ALARM_PROFILE_ID_KEY_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_PROFILE_REV_ATTR_NAME, AlarmMessageConstants.ALARM_PROFILE_REV_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_PRIORITY_ATTR_NAME, AlarmMessageConstants.ALARM_PRIORITY_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.TAG_MARK_COLOR_ATTR_NAME, AlarmMessageConstants.TAG_MARK_COLOR_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_USER_ATTR_NAME, AlarmMessageConstants.ALARM_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.PURPOSE_ATTR_NAME, AlarmMessageConstants.PURPOSE_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.CONSEQUENCE_ATTR_NAME, AlarmMessageConstants.CONSEQUENCE_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.TIME_TO_RESPOND_ATTR_NAME, AlarmMessageConstants.TIME_TO_RESPOND_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.GUIDANCE_ATTR_NAME, AlarmMessageConstants.GUIDANCE_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.AUTO_CLEAR_ATTR_NAME, AlarmMessageConstants.AUTO_CLEAR_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MONITORING_DENIED_USER_ATTR_NAME, AlarmMessageConstants.MONITORING_DENIED_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MONITORING_DENIED_USER_G_ATTR_NAME, AlarmMessageConstants.MONITORING_DENIED_USER_G_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ACKNOWLEDGEMENT_DENIED_USER_ATTR_NAME, AlarmMessageConstants.ACKNOWLEDGEMENT_DENIED_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ACKNOWLEDGEMENT_DENIED_USER_G_ATTR_NAME, AlarmMessageConstants.ACKNOWLEDGEMENT_DENIED_USER_G_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MANUAL_RESET_PERMITTED_USER_ATTR_NAME, AlarmMessageConstants.MANUAL_RESET_PERMITTED_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MANUAL_RESET_PERMITTED_USER_G_ATTR_NAME, AlarmMessageConstants.MANUAL_RESET_PERMITTED_USER_G_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MANUAL_RESET_DENIED_USER_ATTR_NAME, AlarmMessageConstants.MANUAL_RESET_DENIED_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MANUAL_RESET_DENIED_USER_G_ATTR_NAME, AlarmMessageConstants.MANUAL_RESET_DENIED_USER_G_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_GROUP_ATTR_NAME, AlarmMessageConstants.ALARM_GROUP_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.SHELVING_ATTR_NAME, AlarmMessageConstants.SHELVING_DEFAULT));
         }
 
         [XmlAttribute]

@@ -43,38 +43,38 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Message
 
         private void InitDefaultValue()
         {
-            // "%OG" is used both as the default element's number and as the alarm model name.
-            DefaultValue = new OperatorGuideElement("%OG");
+            // The model name doubles as the default element's number.
+            DefaultValue = new OperatorGuideElement(OperatorGuideElement.FIXED_ALARM_MODEL_NAME);
             DefaultValue.Alarm = new DataModel.AlarmAttribute.Alarm();
 
             //Set Alarm
-            DefaultValue.Alarm.TagID = 0;
-            DefaultValue.Alarm.Model = "%OG";
+            DefaultValue.Alarm.TagID = OperatorGuideElement.FIXED_TAG_ID;
+            DefaultValue.Alarm.Model = OperatorGuideElement.FIXED_ALARM_MODEL_NAME;
             // Unlike annunciator defaults, the alarm status is empty and there is no
             // TAG_MARK_COLOR attribute.
-            DefaultValue.Alarm.AlarmStatus = "";
+            DefaultValue.Alarm.AlarmStatus = OperatorGuideElement.DEFAULT_ALARM_STATUS_NAME;
             List<DataModel.AlarmProfile.AlarmAttribute> attributes = DefaultValue.Alarm.AlarmAttributes;
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("DETECTION", "Enable"));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.DETECTION_ATTR_NAME, AlarmMessageConstants.DETECTION_DEFAULT));
             // Empty profile ID and revision "0" mark the default as using no alarm profile.
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_PROFILE_ID", ""));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_PROFILE_REVISION", "0"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_PRIORITY", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("PURPOSE", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("CONSEQUENCE", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("TIME_TO_RESPOND", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("GUIDANCE", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("AUTO_CLEAR", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MONITORING_DENIED_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MONITORING_DENIED_USER_G", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ACKNOWLEDGEMENT_DENIED_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ACKNOWLEDGEMENT_DENIED_USER_G", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MANUAL_RESET_PERMITTED_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MANUAL_RESET_PERMITTED_USER_G", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MANUAL_RESET_DENIED_USER", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("MANUAL_RESET_DENIED_USER_G", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("ALARM_GROUP", "(NONE)"));
-            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute("SHELVING", "(NONE)"));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_PROFILE_ID_KEY_ATTR_NAME, AlarmMessageConstants.ALARM_PROFILE_ID_KEY_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_PROFILE_REV_ATTR_NAME, AlarmMessageConstants.ALARM_PROFILE_REV_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_PRIORITY_ATTR_NAME, AlarmMessageConstants.ALARM_PRIORITY_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_USER_ATTR_NAME, AlarmMessageConstants.ALARM_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.PURPOSE_ATTR_NAME, AlarmMessageConstants.PURPOSE_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.CONSEQUENCE_ATTR_NAME, AlarmMessageConstants.CONSEQUENCE_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.TIME_TO_RESPOND_ATTR_NAME, AlarmMessageConstants.TIME_TO_RESPOND_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.GUIDANCE_ATTR_NAME, AlarmMessageConstants.GUIDANCE_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.AUTO_CLEAR_ATTR_NAME, AlarmMessageConstants.AUTO_CLEAR_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MONITORING_DENIED_USER_ATTR_NAME, AlarmMessageConstants.MONITORING_DENIED_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MONITORING_DENIED_USER_G_ATTR_NAME, AlarmMessageConstants.MONITORING_DENIED_USER_G_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ACKNOWLEDGEMENT_DENIED_USER_ATTR_NAME, AlarmMessageConstants.ACKNOWLEDGEMENT_DENIED_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ACKNOWLEDGEMENT_DENIED_USER_G_ATTR_NAME, AlarmMessageConstants.ACKNOWLEDGEMENT_DENIED_USER_G_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MANUAL_RESET_PERMITTED_USER_ATTR_NAME, AlarmMessageConstants.MANUAL_RESET_PERMITTED_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MANUAL_RESET_PERMITTED_USER_G_ATTR_NAME, AlarmMessageConstants.MANUAL_RESET_PERMITTED_USER_G_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MANUAL_RESET_DENIED_USER_ATTR_NAME, AlarmMessageConstants.MANUAL_RESET_DENIED_USER_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.MANUAL_RESET_DENIED_USER_G_ATTR_NAME, AlarmMessageConstants.MANUAL_RESET_DENIED_USER_G_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.ALARM_GROUP_ATTR_NAME, AlarmMessageConstants.ALARM_GROUP_DEFAULT));
+            attributes.Add(new DataModel.AlarmProfile.AlarmAttribute(AlarmMessageConstants.SHELVING_ATTR_NAME, AlarmMessageConstants.SHELVING_DEFAULT));
         }
 
         [XmlAttribute]
