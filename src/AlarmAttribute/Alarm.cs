@@ -25,7 +25,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmAttribute
         private string tagName;
 		private string model;
         private string alarmStatus;
-        private List<Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmProfile.AlarmAttribute> alarmAttributes;
+        private List<AlarmProfile.AlarmAttribute> alarmAttributes;
         /// <summary>
         /// The parameterless constructor skips all validation, so deserialized alarms may have
         /// empty names or a negative TagID.
@@ -189,25 +189,25 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmAttribute
                 return false;
             }
 
-            foreach (AlarmProfile.AlarmAttribute attribute1 in this.AlarmAttributes)
+            foreach (AlarmProfile.AlarmAttribute attribute in this.AlarmAttributes)
             {
                 // Ignored names only skip attributes of this alarm; matching is then done one way,
                 // so duplicate names on the other alarm can go unnoticed.
-                if (ignoredAttributeNames != null && ignoredAttributeNames.Contains(attribute1.Name, StringComparer.Ordinal))
+                if (ignoredAttributeNames != null && ignoredAttributeNames.Contains(attribute.Name, StringComparer.Ordinal))
                 {
                     continue;
                 }
 
-                AlarmProfile.AlarmAttribute attribute2 =
-                    other.AlarmAttributes.FirstOrDefault(a => a.Name.Equals(attribute1.Name, StringComparison.InvariantCulture));
-                if (attribute2 == null)
+                AlarmProfile.AlarmAttribute otherAttribute =
+                    other.AlarmAttributes.FirstOrDefault(a => a.Name.Equals(attribute.Name, StringComparison.InvariantCulture));
+                if (otherAttribute == null)
                 {
                     return false;
                 }
 
                 // Values are compared with object.Equals, so two null values are equal and a
                 // string "5" and an int 5 differ.
-                if (!object.Equals(attribute1.Value, attribute2.Value))
+                if (!object.Equals(attribute.Value, otherAttribute.Value))
                 {
                     return false;
                 }

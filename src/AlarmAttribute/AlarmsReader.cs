@@ -142,19 +142,19 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.AlarmAttribute
                 if (alarmProfileIdValue != null && !alarmProfileIdValue.ToString().Equals(string.Empty)
                     && alarmProfileRevisionValue != null)
                 {
-                    ulong alarmProflileRevisionNumber;
-                    if (ulong.TryParse(alarmProfileRevisionValue.ToString(), out alarmProflileRevisionNumber))
+                    ulong alarmProfileRevisionNumber;
+                    if (ulong.TryParse(alarmProfileRevisionValue.ToString(), out alarmProfileRevisionNumber))
                     {
                         // If several alarms use the same profile ID, the last one read sets the
                         // revision; e.g. revisions 3 then 5 for ID "A" give A→5.
-                        alarmProfileIds[alarmProfileIdValue.ToString()] = alarmProflileRevisionNumber;
+                        alarmProfileIds[alarmProfileIdValue.ToString()] = alarmProfileRevisionNumber;
                     }
                 }
             }
             return alarmProfileIds;
         }
 
-        private void SetAlarmInitialState(List<Alarm> alarms, Welbetor.IA.daltaRix.ChronusENG.DataModel.Modules.Enums.DataState state)
+        private void SetAlarmInitialState(List<Alarm> alarms, DataState state)
         {
             // A null list is tolerated so a failed or empty load does not throw here.
             if (alarms != null)

@@ -423,7 +423,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
                     conn = requestedConnection.Item1;
                 }
             }
-            else if (System.Guid.Empty != labelId)
+            else if (Guid.Empty != labelId)
             {
                 ThreadSafeDictionary<Guid, Tuple<SQLiteConnection, int>> labelConnections;
                 if( this.historyLabelsDbConnection.TryGetValue(moduleId,out labelConnections) &&
@@ -494,7 +494,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Common
                     }
                 }
             }
-            else if(System.Guid.Empty != labelId)
+            else if(Guid.Empty != labelId)
             {
                 ThreadSafeDictionary<Guid, Tuple<SQLiteConnection, int>> labelConnections = null;
                 lock(this.labelSyncObject)

@@ -89,12 +89,12 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             DbQuery.UpdateLastSequenceId,
                             sqliteConnection);
 
-                        UpdateTimeStamp(id, sqliteCommand, lastSequenceId);
+                        UpdateLastSequenceId(id, sqliteCommand, lastSequenceId);
                     }
                     else
                     {
                         // If in-memory db does not have stored module types yet, retrieved from sqlite database then save to in-memory db.
-                        sequenceCategoryRecord = GetStoredModuleTypes(
+                        sequenceCategoryRecord = GetStoredSequenceCategories(
                                 sqliteConnection);
 
                         // A category with no IdSequence row yet gets a row inserted with a freshly
@@ -123,7 +123,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                             DbQuery.UpdateLastSequenceId,
                             sqliteConnection);
 
-                            UpdateTimeStamp(id, sqliteCommand, lastSequenceId);
+                            UpdateLastSequenceId(id, sqliteCommand, lastSequenceId);
                         }
                     }
                 }
@@ -406,7 +406,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 sequenceCategoryRecord.Count <= 0 ||
                 !sequenceCategoryRecord.TryGetValue(idSequenceCategory, out retrievedId))
             {
-                sequenceCategoryRecord = GetStoredModuleTypes(sqliteConnection);
+                sequenceCategoryRecord = GetStoredSequenceCategories(sqliteConnection);
 
                 if (sequenceCategoryRecord.Count > 0)
                 {
@@ -425,7 +425,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         /// to one module, so no module filter is applied. Duplicate categories in the table make
         /// Add throw ArgumentException, which is not caught here.
         /// </summary>
-        private Dictionary<IdSequenceCategory, int> GetStoredModuleTypes(
+        private Dictionary<IdSequenceCategory, int> GetStoredSequenceCategories(
             SQLiteConnection sqliteConnection)
         {
             SQLiteCommand sqliteCommand = null;
@@ -482,7 +482,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         /// <summary>
         /// The command is executed here and disposed by SaveLastSequenceId.
         /// </summary>
-        private void UpdateTimeStamp(int id, SQLiteCommand command, string lastSequenceId)
+        private void UpdateLastSequenceId(int id, SQLiteCommand command, string lastSequenceId)
         {
             command.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = id;
             command.Parameters.Add(QueryConstants.AtLastSequenceId, DbType.String).Value = lastSequenceId;
@@ -492,7 +492,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
         private void AddSequenceCategory(IdSequenceCategory idSequenceCategory, int id, string lastSequenceId, SQLiteCommand command)
         {
             command.Parameters.Add(QueryConstants.AtId, DbType.Int32).Value = id;
-            // The enum is written as its integer value so GetStoredModuleTypes can cast it back.
+            // The enum is written as its integer value so GetStoredSequenceCategories can cast it
+            // back.
             command.Parameters.Add(QueryConstants.AtSequenceCategory, DbType.Int32).Value = idSequenceCategory;
             command.Parameters.Add(QueryConstants.AtLastSequenceId, DbType.String).Value = lastSequenceId;
             command.ExecuteNonQuery();

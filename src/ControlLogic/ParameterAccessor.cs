@@ -14,13 +14,13 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
     {
         private IDbConnectionAccessor dbConnectionAccessor;
         private IIdGenerator idGenerator;
-        private ParameterHelper parameterService;
+        private ParameterHelper parameterHelper;
 
         public ParameterAccessor(IIdGenerator idGenerator, IDbConnectionAccessor dbConnectionAccessor)
         {
             this.idGenerator = idGenerator;
             this.dbConnectionAccessor = dbConnectionAccessor;
-            parameterService = new ParameterHelper();
+            parameterHelper = new ParameterHelper();
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
             SQLiteConnection connection = null;
             Dictionary<int, Dictionary<string, Parameter>> parametersByTagId = new Dictionary<int, Dictionary<string, Parameter>>();
-            IList<Parameter> parameters = new List<Parameter>();
+            List<Parameter> parameters = new List<Parameter>();
             // If the connection cannot be obtained, nothing is read and the null check after this
             // block throws instead of returning an empty result.
             if (dbConnectionAccessor.TryGetDbConnection(moduleId, changesetId, out connection, labelId) && connection != null)
@@ -73,19 +73,19 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
                     // May return null when no reference reader is available; only non-null readers
                     // are added to the list so the finally block closes each one exactly once.
-                    newReader = parameterService.GetReaderForReferenceParameter(connection);
+                    newReader = parameterHelper.GetReaderForReferenceParameter(connection);
                     if (newReader != null)
                     {
                         readerList.Add(newReader);
                     }
 
-                    foreach (SQLiteDataReader numReader in readerList)
+                    foreach (SQLiteDataReader parameterReader in readerList)
                     {
                         // The IsEditableEnabled column is checked per reader, because each table
                         // may or may not have been upgraded yet.
-                        bool isReadFromNewColumn = CheckIfReadFromColumn(isGlobal, numReader);
-                        IList<Parameter> parametersList = IterateReader(numReader, tagList, isReadFromNewColumn);
-                        (parameters as List<Parameter>).AddRange(parametersList);
+                        bool isReadFromNewColumn = CheckIfReadFromColumn(isGlobal, parameterReader);
+                        IList<Parameter> parametersList = IterateReader(parameterReader, tagList, isReadFromNewColumn);
+                        parameters.AddRange(parametersList);
                     }
 
                     // ToDictionary throws ArgumentException if two rows under one TagId share a
@@ -101,9 +101,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 }
                 finally
                 {
-                    foreach (SQLiteDataReader numReader in readerList)
+                    foreach (SQLiteDataReader parameterReader in readerList)
                     {
-                        CloseReader(numReader);
+                        CloseReader(parameterReader);
                     }
 
                     if (selectCommand != null)
@@ -178,7 +178,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                 {
                     // The ReferenceParameter table must exist before its columns are inspected and
                     // altered below.
-                    parameterService.CreateReferenceParameterTable(connection);
+                    parameterHelper.CreateReferenceParameterTable(connection);
 
                     foreach (string tableName in tableNameList)
                     {
@@ -243,17 +243,17 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
                     switch (parameter.State)
                     {
                         case DataState.Added:
-                            command = parameterService.GetCommandForAddParameter(connection, parameter);
+                            command = parameterHelper.GetCommandForAddParameter(connection, parameter);
                             AddParameter(command, parameter);
                             break;
 
                         case DataState.Removed:
-                            command = parameterService.GetCommandForDeleteParameter(connection, parameter);
+                            command = parameterHelper.GetCommandForDeleteParameter(connection, parameter);
                             DeleteParameter(command, parameter.Id);
                             break;
 
                         case DataState.Modified:
-                            command = parameterService.GetCommandForUpdateParameter(connection, parameter);
+                            command = parameterHelper.GetCommandForUpdateParameter(connection, parameter);
                             UpdateParameter(command, parameter);
                             break;
                     }

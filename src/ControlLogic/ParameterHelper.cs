@@ -252,7 +252,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
 
                 // ExecuteScalar returns null when no row matches, so any non-null result means the
                 // table exists.
-                tableExists = command.ExecuteScalar() == null ? false : true;
+                tableExists = command.ExecuteScalar() != null;
             }
 
             return tableExists;

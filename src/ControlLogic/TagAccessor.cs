@@ -428,7 +428,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic
             catch (InvalidCastException)
             {
                 LoggingManager.Instance.LogMessage(
-                   string.Format(CultureInfo.InvariantCulture, "An error has occurred in casting data from the database.", new object[] { }),
+                   "An error has occurred in casting data from the database.",
                    MessageLevel.Error);
                 throw;
             }

@@ -21,9 +21,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.FCSDrawingSheetProperty
         /// <returns>drawing sheet setting.</returns>
         public DrawingSheetProperty Read(string drawingSheetFilePath)
         {
-            DrawingSheetProperty drawingSheetProperty = new DrawingSheetProperty();
             //read file.
-            drawingSheetProperty = this.xmlSerializer.Load(drawingSheetFilePath);
+            DrawingSheetProperty drawingSheetProperty = this.xmlSerializer.Load(drawingSheetFilePath);
 
             // After loading, every sheet number from 1 to 500 exists; sheets missing from the file
             // are filled in with default values.
@@ -40,10 +39,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.FCSDrawingSheetProperty
         /// <returns>drawing sheet.</returns>
         public DrawingSheetProperty Read(FileStream drawingSheetFileStream)
         {
-            DrawingSheetProperty drawingSheetProperty = new DrawingSheetProperty();
             //read file.
-
-            drawingSheetProperty = this.xmlSerializer.Load(drawingSheetFileStream);
+            DrawingSheetProperty drawingSheetProperty = this.xmlSerializer.Load(drawingSheetFileStream);
 
             drawingSheetProperty.Initialize();
 
@@ -57,9 +54,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.FCSDrawingSheetProperty
         /// <returns>drawing sheet.</returns>
         public DrawingSheetProperty Read(Stream drawingSheetStream)
         {
-            DrawingSheetProperty drawingSheetProperty = new DrawingSheetProperty();
-
-            drawingSheetProperty = this.xmlSerializer.Load(drawingSheetStream);
+            DrawingSheetProperty drawingSheetProperty = this.xmlSerializer.Load(drawingSheetStream);
 
 			// Same completion step as in the path overload, so all three Read methods return a
 			// full set of 1 to 500 sheets.
@@ -299,8 +294,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.FCSDrawingSheetProperty
             {
                 if (!drawingSheets.ContainsKey(i))
                 {
-                    DrawingSheetItem newSheete = new DrawingSheetItem(i, "", "", 1024, 686, false);
-                    this.drawingSheetItems.Add(newSheete);
+                    DrawingSheetItem newSheet = new DrawingSheetItem(i, "", "", 1024, 686, false);
+                    this.drawingSheetItems.Add(newSheet);
                 }
             }
         }

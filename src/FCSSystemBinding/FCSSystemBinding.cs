@@ -873,13 +873,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.FCSSystemBinding
         /// <returns>system binding.</returns>
         public SystemBinding Read(string systemBindingFilePath)
         {
-            SystemBinding systemBinding = new SystemBinding();
-
-            // The freshly created instance is discarded, so the returned object is entirely
-            // whatever Load produces from the file.
-            systemBinding = this.xmlSerializer.Load(systemBindingFilePath);
-
-            return systemBinding;
+            return this.xmlSerializer.Load(systemBindingFilePath);
         }
 
         /// <summary>
@@ -889,11 +883,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.FCSSystemBinding
         /// <returns>system binding.</returns>
         public SystemBinding Read(FileStream systemBindingFileStream)
         {
-            SystemBinding systemBinding = new SystemBinding();
-
-            systemBinding = this.xmlSerializer.Load(systemBindingFileStream);
-
-            return systemBinding;
+            return this.xmlSerializer.Load(systemBindingFileStream);
         }
 
         /// <summary>
@@ -903,11 +893,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.FCSSystemBinding
         /// <returns>system binding.</returns>
         public SystemBinding Read(Stream systemBindingStream)
         {
-            SystemBinding systemBinding = new SystemBinding();
-
-            systemBinding = this.xmlSerializer.Load(systemBindingStream);
-
-            return systemBinding;
+            return this.xmlSerializer.Load(systemBindingStream);
         }
 
         /// <summary>

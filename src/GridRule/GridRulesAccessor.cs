@@ -31,7 +31,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.GridRule
             IRuleAccessor ruleAccess = new RuleAccessor();
             // A fresh RuleAccessor per call keeps the validation state of one read separate from
             // any other read.
-            GridRuleSet rules = rules = ruleAccess.Read<GridRuleSet>(fileFullPath);
+            GridRuleSet rules = ruleAccess.Read<GridRuleSet>(fileFullPath);
             return rules;
         }
 
@@ -45,7 +45,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.GridRule
             IRuleAccessor ruleAccess = new RuleAccessor();
             // The stream is left open after reading, because the reader settings set CloseInput to
             // false; the caller still owns and disposes it.
-            GridRuleSet rules = rules = ruleAccess.Read<GridRuleSet>(gridRuleStream);
+            GridRuleSet rules = ruleAccess.Read<GridRuleSet>(gridRuleStream);
 
             return rules;
         }

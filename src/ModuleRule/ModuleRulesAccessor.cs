@@ -66,14 +66,14 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ModuleRule
 
             if (moduleRules != null && moduleRules.RuleSet != null)
             {
-                foreach (var moudleRule in moduleRules.RuleSet)
+                foreach (var moduleRule in moduleRules.RuleSet)
                 {
                     // A null inner dictionary or a null rule value makes this throw.
-                    var ruleTable = moudleRule.Value.Where(pRule => pRule.Value.IsEnabled).Select(pRule => pRule.Key).ToList();
+                    var ruleTable = moduleRule.Value.Where(pRule => pRule.Value.IsEnabled).Select(pRule => pRule.Key).ToList();
 
                     if (ruleTable.Count > 0)
                     {
-                        ruleEnableParam.Add(moudleRule.Key, ruleTable);
+                        ruleEnableParam.Add(moduleRule.Key, ruleTable);
                     }
                 }
             }

@@ -105,12 +105,12 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
         {
             // Warnings and errors are both collected, but only errors make the read fail in
             // CheckSchemaErrors.
-            this.vArgs.Add(e);
+            this.validationEvents.Add(e);
 
             // ValidationEventArgs.Severityは、検証のイベントの深刻度を取得します
             if (e.Severity == XmlSeverityType.Error)
             {
-                this.vex = true;
+                this.hasSchemaError = true;
             }
         }
 
@@ -121,13 +121,13 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
         {
             // This runs after ReadObject, so a document that deserialized successfully can still
             // be rejected for schema errors.
-            if (this.vex)
+            if (this.hasSchemaError)
             {
                 var ex = new RuleDeserializationException("Failed to deserialize rules");
 
-                if (this.vArgs != null)
+                if (this.validationEvents != null)
                 {
-                    foreach (ValidationEventArgs args in this.vArgs)
+                    foreach (ValidationEventArgs args in this.validationEvents)
                     {
                         ex.ValidationEventArgs.Add(args);
                     }
@@ -140,16 +140,16 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
         /// <summary>
         /// 真、付加ファイルから収入ValidationEventArgsを除外しUSERMODULE_DESIGNMODULE_XML検証中に印
         /// </summary>
-        private bool vex = false;
+        private bool hasSchemaError = false;
 
         /// <summary>
         /// 受け取られた事件の信号を探知する引数
         /// </summary>
-        private List<ValidationEventArgs> vArgs = new List<ValidationEventArgs>();
+        private List<ValidationEventArgs> validationEvents = new List<ValidationEventArgs>();
 
         /// <summary>
         /// Shared across instances and read only after initialization; the validation state in
-        /// vArgs and vex is per instance, so one instance must not run reads concurrently.
+        /// validationEvents and hasSchemaError are per instance, so one instance must not run reads concurrently.
         /// </summary>
         private static List<XmlSchema> ruleSchemas = ReadRuleSchema();
 
@@ -173,9 +173,9 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
             {
                 // This opens an existing file only; a missing file surfaces as
                 // FileNotFoundException through the stream overload's logging path.
-                using (var msfs = new FileStream(ruleFilePath, FileMode.Open, FileAccess.Read))
+                using (var fileStream = new FileStream(ruleFilePath, FileMode.Open, FileAccess.Read))
                 {
-                    rules = this.Read<T>(msfs);
+                    rules = this.Read<T>(fileStream);
                 }
             }
             catch (NotSupportedException e)
@@ -209,7 +209,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
 
             // The collected events are reset before each read so events from an earlier read do
             // not leak into this one.
-            this.vArgs = new List<ValidationEventArgs>();
+            this.validationEvents = new List<ValidationEventArgs>();
             try
             {
                 using (XmlReader validatingReader = XmlReader.Create(
@@ -241,8 +241,8 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
             {
                 // The reset in finally guarantees that a failed read leaves no error flag set for
                 // the next call.
-                this.vArgs = new List<ValidationEventArgs>();
-                this.vex = false;
+                this.validationEvents = new List<ValidationEventArgs>();
+                this.hasSchemaError = false;
             }
 
             return rules;
@@ -316,12 +316,11 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.Rule
         /// <param name="rules">ユーザ機能ファイルで保存する</param>
         private void Save<T>(FileStream fileStream, XmlWriterSettings settings, T rules)
         {
-            // Output is not validated against the schemas, despite the name; writing happens with
-            // no XSD check.
-            using (var validatingWriter = XmlWriter.Create(fileStream, settings))
+            // Output is not validated against the schemas; writing happens with no XSD check.
+            using (var writer = XmlWriter.Create(fileStream, settings))
             {
                 DataContractSerializer serializer = new DataContractSerializer(typeof(T));
-                serializer.WriteObject(validatingWriter, rules);
+                serializer.WriteObject(writer, rules);
             }
         }
     }

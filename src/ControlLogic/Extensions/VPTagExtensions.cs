@@ -54,17 +54,17 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic.Extensions
         /// <returns>Tag Type</returns>
         public static string GetTagType(this Tag tag)
         {
-            String tagName = String.Empty;
+            String tagType = String.Empty;
             Parameter parameter = null;
             
             // Same rule as GetTagName: a null tag or missing instrument-type parameter returns an
             // empty string.
             if (tag != null && tag.Parameters.TryGetValue(tag.GetParameterKeyForInstrumentType(), out parameter))
             {
-                tagName = parameter.Value;
+                tagType = parameter.Value;
             }
 
-            return tagName;
+            return tagType;
         }
 
         /// <summary>
@@ -89,12 +89,12 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic.Extensions
         {
             // Each connector parameter points at another tag; the matching parameter on that tag
             // has its embedded tag name rewritten to the new name.
-            foreach(Parameter kvp in tag.GetParameterConnectors())
+            foreach(Parameter connector in tag.GetParameterConnectors())
             {
                 // The back-reference is found by the connected tag's parameter pointing at this
                 // connector's TagId.
-                var parameterConnectedTos = kvp.ConnectedTag.Parameters.Values.Where(
-                    p => p.ConnectedTagId == kvp.TagId);
+                var parameterConnectedTos = connector.ConnectedTag.Parameters.Values.Where(
+                    p => p.ConnectedTagId == connector.TagId);
 
                 // Only the first matching back-reference is updated; any further matches are left
                 // unchanged.
@@ -127,7 +127,7 @@ namespace Welbetor.IA.daltaRix.ChronusENG.DataModel.ControlLogic.Extensions
                         "Parameter Id: [{1}], " +
                         "Value: [{2}], " +
                         "Tag.ParentId: [{3}], " +
-                        "Tag.ConnectedId: [{4}]", newTagName, kvp.Id, kvp.Value, kvp.TagId, kvp.ConnectedTagId));
+                        "Tag.ConnectedId: [{4}]", newTagName, connector.Id, connector.Value, connector.TagId, connector.ConnectedTagId));
                 }
             }
         }
