@@ -14,10 +14,10 @@ namespace DataModel.Tests
     {
         public const string ModuleId = "MODULE1";
 
+        private readonly TempFolder folder = new TempFolder();
+
         public ModuleDatabase()
         {
-            this.ModulePath = Path.Combine(Path.GetTempPath(), "DataModelTests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(this.ModulePath);
             string schema = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ControlLogic", "ControlLogic.sql"));
             using (var connection = new SQLiteConnection("Data Source=" + this.DbPath))
             {
@@ -31,11 +31,14 @@ namespace DataModel.Tests
             this.Open();
         }
 
-        public string ModulePath { get; private set; }
+        public string ModulePath
+        {
+            get { return this.folder.Path; }
+        }
 
         public string DbPath
         {
-            get { return Path.Combine(this.ModulePath, "ControlLogic.db"); }
+            get { return this.folder.File("ControlLogic.db"); }
         }
 
         public IdGenerator IdGenerator { get; private set; }
@@ -79,7 +82,7 @@ namespace DataModel.Tests
             SQLiteConnection.ClearAllPools();
             try
             {
-                Directory.Delete(this.ModulePath, true);
+                this.folder.Dispose();
             }
             catch (IOException)
             {
